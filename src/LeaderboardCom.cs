@@ -1,0 +1,368 @@
+using UnityEngine;
+using System.Collections;
+using System.Xml;
+using DG.Tweening;
+
+public class LeaderboardCom : MonoBehaviour
+{
+    
+	public static LeaderboardCom instance = null;
+	public string filePath { get{ return "https://scores.example/"; }}
+
+	public string leaderboardPHP{get{ return filePath+  "leaderboard.php"; }}
+	public string leaderboardXML{get{ string val = filePath +  "leaderboard.xml";
+			Debug.Log ("------------ fileNameXMLLeaderboard val : " + val);
+			return  val; }}
+
+
+	public static bool CAN_ENTER = false;
+	public bool canSubmit = true;
+	public static bool IS_SUBMIT_SUCCESS = false;
+	const string _salt = "YOUR_SALT_HERE";
+
+	public int addScore_debug = 0;
+
+	[EasyEditor.Inspector]
+	public void Debug_TraceKey()
+	{
+	}
+
+
+	public string d_name = "tester";
+	public string d_score = "10666";
+
+
+	/// <summary>
+	/// Disposes the loader's request and reports whether one was live. Clearing p_target only
+	/// clears the local copy, so the caller's field keeps pointing at the disposed loader.
+	/// </summary>
+	static bool KillLeanLoader(LeanLoading p_target)
+	{
+		if (p_target != null && p_target.www != null)
+		{
+			p_target.www.Dispose();
+			p_target.www = null;
+			p_target = null;
+			return true;
+		}else
+		{
+			return false;
+		}
+	}
+
+	LeanLoading xmlLoading;
+    System.Action  OnCheckIfCanEnterCompleteCallBack;
+    System.Action OnSubmitCompleteCallBack;
+    System.Action OnLoadXMLCompleteCallBack;
+
+    static string CalculateHashedPassword(string p_name, string p_score) {
+		// Hash input is salt, then name, then score string, concatenated with no separator; the
+		// receiving end must build the same string in the same order.
+		return Encryption.Sha256(_salt+p_name+p_score);
+    }
+
+	int p_scoreRec = 0;
+
+   
+
+    public void Awake()
+    {
+        instance = this;
+    }
+	void Start()
+	{
+		errorMSG.DOFade (0f, 0f).SetUpdate (true);
+	}
+
+
+
+
+	public tk2dTextMesh errorMSG;
+
+	int requestTimeMax = 6;
+	int requestTime = 0;
+
+	/// <summary>
+	/// Timeout watchdog that ticks once per real second, so it keeps counting while timeScale is
+	/// zero. It gives up after requestTimeMax ticks (6 s) and shows the no-internet message.
+	/// </summary>
+	IEnumerator CheckRequestTime()
+	{
+		yield return StartCoroutine (CoroutineUtil.WaitForRealSeconds (1f));
+		requestTime++;
+
+		if (requestTime >= requestTimeMax) {
+			StopCoroutine ("CheckRequestTime");
+
+			KillLeanLoader (xmlLoading);
+			AnalyticsManager.TrackGiveUpLoadingXML();
+			ShowNoInternetMsg (OnCheckIfCanEnterCompleteCallBack);
+		} else {
+			// Re-arms itself by name so that the StopCoroutine("CheckRequestTime") calls elsewhere
+			// can cancel the chain.
+			StartCoroutine ("CheckRequestTime");
+		}
+
+
+	}
+
+	[EasyEditor.Inspector]
+	public void CheckIfCanEnter(int p_score, System.Action p_callBack = null)
+	{
+        OnCheckIfCanEnterCompleteCallBack = p_callBack;
+		p_scoreRec = p_score;
+
+
+		int score = p_score + addScore_debug;
+
+        System.Collections.Generic.Dictionary<string, object> postParams = new System.Collections.Generic.Dictionary<string, object>
+        {
+            { "action", "check"}
+			, { "score", score.ToString() }
+        };
+
+
+		// requestTime is never reset here, so retries and later checks share the same 6-second
+		// budget.
+		StartCoroutine ("CheckRequestTime");
+		// Cancels any in-flight request first, because all three request kinds share xmlLoading.
+		KillLeanLoader(xmlLoading);
+		xmlLoading = LeanLoader.load(leaderboardPHP, new LLOptions()
+    		.setOnLoad (OnCheckIfCanEnterComplete)
+    		.setOnError (OnCheckIfCanEnterError)
+    		.setUseCacheAsBackup (false)
+    		.setPostParams (postParams));
+
+    }
+
+	int retry = 0;
+	int maxRetry = 3;
+
+
+	/// <summary>
+	/// The retry count is never reset, so after three failures in total every later error goes
+	/// straight to the message.
+	/// </summary>
+	void OnCheckIfCanEnterError(string p_response)
+	{
+		Debug.Log ("OnCheckIfCanEnterError : " + p_response);
+		retry++;
+		if (retry < maxRetry) {
+			StartCoroutine ("CheckIfCanEnterAgain");
+		} else {
+            ShowNoInternetMsg(OnCheckIfCanEnterCompleteCallBack);
+		}
+	}
+
+    public void ShowNoInternetMsg(System.Action p_callBack = null)
+    {
+        // Replaces the stored callback, so the no-arg call from elsewhere clears any pending check
+        // callback.
+        OnCheckIfCanEnterCompleteCallBack = p_callBack;
+        Debug.Log("ShowMSG : ");
+        errorMSG.gameObject.SetActive(true);
+        errorMSG.DOFade(1, 1f).SetUpdate(true);
+        // Fades in over 1 s, waits 3 s, then fades out over 2 s. The callback runs about 5 s after
+        // the message appears.
+        errorMSG.DOFade(0, 2f).SetUpdate(true).SetDelay(3f).OnComplete(CheckIfCanEnterAgainTooManyTime);
+
+    }
+
+
+	/// <summary>
+	/// Failure path: treats the score as not qualifying and still invokes the callback, so the
+	/// caller always gets a reply.
+	/// </summary>
+	void CheckIfCanEnterAgainTooManyTime()
+	{
+
+		errorMSG.gameObject.SetActive (false);
+		CAN_ENTER = false;
+
+        if (OnCheckIfCanEnterCompleteCallBack != null)
+        {
+            OnCheckIfCanEnterCompleteCallBack();
+        }	
+	}
+
+	IEnumerator CheckIfCanEnterAgain()
+	{
+		// Waits one frame so the retry starts outside the loader's error callback.
+		yield return null;
+		CheckIfCanEnter (p_scoreRec, OnCheckIfCanEnterCompleteCallBack);
+	}
+
+
+
+	void OnCheckIfCanEnterComplete(string p_response)
+	{
+
+		StopCoroutine ("CheckRequestTime");
+
+		// The server reply must be exactly "true"; any other text, including whitespace, counts as
+		// not qualifying.
+		if (p_response == "true")
+		{
+			CAN_ENTER = true;
+		}else
+		{
+			CAN_ENTER = false;
+		}
+
+		AnalyticsManager.EnterLeaderBoard (CAN_ENTER);
+
+        if (OnCheckIfCanEnterCompleteCallBack != null)
+        {
+            OnCheckIfCanEnterCompleteCallBack();
+        }	
+
+ 	}
+
+
+
+
+    [EasyEditor.Inspector]
+    public void Submit(int p_score, string p_name, System.Action p_callBack = null)
+    {
+		// One submit per component lifetime: canSubmit is never set back to true in this class.
+		if (!canSubmit)
+		{
+			return;
+		}
+
+		canSubmit = false;
+
+        OnSubmitCompleteCallBack = p_callBack;
+
+		int score = p_score + addScore_debug;
+
+        string scoreStr = score.ToString();
+
+        string hashedPassword = CalculateHashedPassword(p_name, scoreStr);
+
+        System.Collections.Generic.Dictionary<string, object> postParams = new System.Collections.Generic.Dictionary<string, object>
+        {
+            { "action", "submit" }
+            , { "score", scoreStr }
+            , { "name", p_name }
+            , { "key", hashedPassword }
+        };
+
+		KillLeanLoader(xmlLoading);
+		xmlLoading = LeanLoader.load(leaderboardPHP, new LLOptions()
+            .setOnLoad(OnSubmitComplete)
+            .setOnError(OnSubmitError)
+            .setUseCacheAsBackup(false)
+            .setPostParams(postParams));
+
+    }
+
+    void OnSubmitComplete(string p_response)
+    {
+        Debug.Log("p_response : " + p_response);
+
+		// Only an exact "success" reply counts; the callback runs in both cases.
+		if (p_response == "success")
+		{
+			IS_SUBMIT_SUCCESS = true;
+		}else
+		{
+			IS_SUBMIT_SUCCESS = false;
+		}
+
+        if (OnSubmitCompleteCallBack!=null)
+        {
+            OnSubmitCompleteCallBack();
+        }
+    }
+
+	/// <summary>
+	/// On error the submit callback never runs.
+	/// </summary>
+	void OnSubmitError(string p_response)
+	{
+		Debug.Log ("OnSubmitError : " + p_response);
+    }
+
+
+
+
+
+
+	System.Xml.XmlDocument _xmlDoc;
+	public System.Xml.XmlDocument xmlDoc { get { return _xmlDoc; } }
+
+	public bool IsXMLLoadAllow = true;
+	float MaxXML_load;
+
+
+	public void LoadXML(System.Action p_callBack = null)
+	{
+        OnLoadXMLCompleteCallBack = p_callBack;
+
+		// Throttle: a second call while Set_IsXMLLoadAllow is running skips the download and
+		// replays the last result after 0.25 s.
+		if (IsXMLLoadAllow) {
+			StartCoroutine ("Set_IsXMLLoadAllow");
+			KillLeanLoader (xmlLoading);
+			xmlLoading = LeanLoader.load (leaderboardXML, new LLOptions ()
+	            .setOnLoad (OnLoadXMLComplete)
+	            .setOnError (OnLoadXMLError)
+	            .setUseCacheAsBackup (false)
+	            .setUseCache (false));
+		} else
+        {  
+            if (OnLoadXMLCompleteCallBack!=null)
+            {
+                StartCoroutine("OnLoadXMLCompleteCallBack_delay");
+            }
+        }
+    }
+
+	void OnLoadXMLError(string p_response)
+	{
+	}
+
+    IEnumerator OnLoadXMLCompleteCallBack_delay()
+    {
+        yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.25f));
+        OnLoadXMLCompleteCallBack();
+    }
+
+
+	void OnLoadXMLComplete(string p_response)
+	{
+		_xmlDoc = new XmlDocument ();
+		// A null resolver stops the parser from fetching external DTDs or entities named in the
+		// downloaded XML.
+		_xmlDoc.XmlResolver = null;
+		_xmlDoc.LoadXml (p_response);
+		GlobalData.xmlLeaderboardData = xmlDoc.DocumentElement;
+		XmlLoader.RemoveCommentFromXmlNodeList (XmlLoader.ConvertNode2NodeList (GlobalData.xmlLeaderboardData));
+
+
+        if (OnLoadXMLCompleteCallBack != null)
+        {
+            OnLoadXMLCompleteCallBack();
+        }
+
+
+    }
+
+	/// <summary>
+	/// The wait is 1 / MaxXML_load seconds. MaxXML_load is never assigned here, so it stays 0 and
+	/// the float division gives infinity.
+	/// </summary>
+	IEnumerator Set_IsXMLLoadAllow()
+	{
+		IsXMLLoadAllow = false;
+		yield return StartCoroutine (CoroutineUtil.WaitForRealSeconds (1 / MaxXML_load));
+		IsXMLLoadAllow = true;
+	}
+
+	public void OnDestroy()
+	{
+		StopAllCoroutines ();
+		KillLeanLoader (xmlLoading);
+	}
+}
