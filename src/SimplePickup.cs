@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SimplePickup : MonoBehaviour {
+
+	public enum MagicType { NA, magicFire, magicBlue, magicYellow }
+}
