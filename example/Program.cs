@@ -27,6 +27,7 @@ public static class Program
 	public static void Start()
 	{
 		Host.Reset();
+		Launch.FreshStatics();
 		Scenes.Register();
 		Host.Seed(1);
 		Host.LoadScene(1);

@@ -19,6 +19,7 @@ public class BlackFader : MonoBehaviour {
 	}
 
 	public static void FadeTo(float alpha, float seconds, Action onComplete = null, float delay = 0) {
+		Debug.Log("BlackFader: fade to " + alpha + " in " + seconds + " s");
 		if (instance.fadeTween != null) {
 			instance.fadeTween.Kill(false);
 		}

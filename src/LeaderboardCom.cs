@@ -150,6 +150,8 @@ public class LeaderboardCom : MonoBehaviour
 		if (retry < maxRetry) {
 			StartCoroutine ("CheckIfCanEnterAgain");
 		} else {
+			// The watchdog would show the message a second time and call back twice.
+			StopCoroutine ("CheckRequestTime");
             ShowNoInternetMsg(OnCheckIfCanEnterCompleteCallBack);
 		}
 	}
@@ -343,7 +345,9 @@ public class LeaderboardCom : MonoBehaviour
 
         if (OnLoadXMLCompleteCallBack != null)
         {
-            OnLoadXMLCompleteCallBack();
+            // Handed on after the screen's 0.23 s transition, as the replay is: a fast answer
+            // reached the list while it was still hidden, and its rows never showed.
+            StartCoroutine("OnLoadXMLCompleteCallBack_delay");
         }
 
 

@@ -144,6 +144,7 @@ public static class LeanLoader
 				return;
 			}
 			byte[] bytes = task.Result;
+			Debug.Log("[LeanLoader] " + url + " loaded");
 			if (options.onLoadText != null)
 			{
 				// The reader drops a byte order mark, as the text of a downloaded file comes without one.

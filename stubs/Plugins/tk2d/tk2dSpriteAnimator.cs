@@ -113,7 +113,8 @@ public class tk2dSpriteAnimator : MonoBehaviour, Anim_Interface {
 		tk2dSpriteAnimationClip clip = currentClip;
 		int count = clip.frames.Length;
 		clipTime += deltaTime * clipFps;
-		int target = (int)clipTime;
+		// The tolerance keeps summed frame times (1/60 × 12 × 10 fps) from landing a frame late.
+		int target = (int)(clipTime + 0.001f);
 		bool once = clip.wrapMode == tk2dSpriteAnimationClip.WrapMode.Once;
 		// A callback may play another clip; then this one stops advancing.
 		while (shownFrames < target && (!once || shownFrames < count - 1)) {

@@ -1,0 +1,285 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 11 to 13: leaderboard, completion screen and badges, against the server stand-in on a free loopback port.</summary>
+public class BoardTests : Play, IDisposable
+{
+	HttpListener server;
+	string data;
+
+	/// <summary>The server with its board holding these entries (name TAB score).</summary>
+	void Serve(params string[] entries)
+	{
+		data = Directory.CreateTempSubdirectory("board").FullName;
+		File.WriteAllLines(Path.Combine(data, "leaderboard.txt"), entries);
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server = ScoresServer.Start(port, data);
+		LeanLoader.hosts["scores.example"] = "127.0.0.1:" + port;
+	}
+
+	public void Dispose()
+	{
+		if (server != null) ScoresServer.Stop(server);
+		LeanLoader.hosts.Remove("scores.example");
+		if (data != null) Directory.Delete(data, true);
+	}
+
+	string Stored()
+	{
+		return File.ReadAllText(Path.Combine(data, "leaderboard.txt"));
+	}
+
+	/// <summary>The device offline since launch.</summary>
+	static void Offline()
+	{
+		Host.SetOnline(false);
+		InternetUtils.isChecked = false;
+	}
+
+	/// <summary>The game ends with this score and counts, as the hero's last death ends it; returns what the wait printed.</summary>
+	static string End(int score, string wait, int distance = 0, int pickups = 0)
+	{
+		Do("wait 1");
+		GlobalData.scoreVal = ScoreHUD.instance.totalPoint = ScoreHUD.totalPointToDisplay = score;
+		GlobalData.scoreDistanceVal = distance;
+		GlobalData.scorePickupVal = pickups;
+		GlobalEventManager.DispatchGlobalEvent("NC_GameEnd");
+		return Do(wait);
+	}
+
+	static string Screen()
+	{
+		return Scene1.ui._currentScreen.name;
+	}
+
+	static int Count(string text, string part)
+	{
+		return text.Split(part).Length - 1;
+	}
+
+	static string[] Rows()
+	{
+		return Scene1.ui.loaderBoardScrollerController.manualScrollableArea.contentContainer.transform
+			.GetComponentsInChildren<LeaderBoardScrollItem>().Select(r => r.txtPlace.text + " " + r.txtName.text + " " + r.txtScore.text).ToArray();
+	}
+
+	static BadgeBoxGroup[] BadgeRows()
+	{
+		return Scene1.badgeScroller.manualScrollableArea.contentContainer.transform.GetComponentsInChildren<BadgeBoxGroup>();
+	}
+
+	[Fact]
+	public void AQualifyingScoreEntersItsNameAndTheBoardListsIt()
+	{
+		Serve();
+		End(1234, "wait 2");
+		Assert.Equal("leaderboardScreen_ENTER", Screen());
+		string submit = Do("text NameInput alexis", "click UI_Manager OnLeaderboardEnterSubmit", "wait 1", "click UI_Manager OnLeaderboardEnterSubmit", "wait 1");
+		Assert.Equal(1, Count(submit, "p_response : success"));
+		Assert.Equal("ALE\t1234\n", Stored());
+		Assert.Equal("completionScreen", Screen());
+
+		Do("click UI_Manager ShowLeaderboard", "wait 2");
+		Assert.Equal("leaderboardScreen", Screen());
+		var rows = Rows();
+		Assert.Equal(10, rows.Length);
+		Assert.Equal("1 ALE 1234", rows[0]);
+		Assert.Equal("10 --- 0", rows[9]);
+		Assert.False(Scene1.ui.loaderBoardScrollerController.loadingMsg.activeSelf);
+	}
+
+	[Fact]
+	public void TheCompletionCountsUpANewBestAndShowsTheBadgesEarned()
+	{
+		Offline();
+		End(3000, "wait 3.5", 1000, 25);
+		Assert.Equal("completionScreen", Screen());
+		var s = Scene1.completionScore;
+		Do("wait 1");
+		Assert.InRange(int.Parse(s.scoreText.text), 1, 2999);
+		Do("wait 2");
+		Assert.Equal("3000", s.scoreText.text);
+		Assert.Equal(3000, GlobalData.scoreBestVal);
+		Assert.True(s.bestScoreTitle_NEW.activeSelf);
+		Assert.False(s.scoreBestText.gameObject.activeSelf);
+		Color blink = s.scoreText.color;
+		Do("wait 0.3");
+		Assert.NotEqual(blink, s.scoreText.color);
+
+		// The new best of 3000 earns the score's badge too.
+		var row = Scene1.completionBadge.badgeList_X3;
+		Assert.True(row[0].transform.parent.gameObject.activeSelf);
+		Assert.Equal(new[] { "badge_Distance_Bronze", "badge_Pickup_Bronze", "badge_Score_Bronze" }, row.Select(b => b.CurrentSprite.name));
+		Assert.All(row, b => Assert.Equal(1, b.color.a));
+		Assert.Equal(1, GlobalData.timePlayedValTotal);
+	}
+
+	[Fact]
+	public void TheBadgesScreenListsTwoARowInTheOrderEarnedAndSharesOne()
+	{
+		AppManager.SetPlayerPref_int("badge_Magic_Silver", 3);
+		AppManager.SetPlayerPref_int("badge_Kills_Bronze", 2);
+		AppManager.SetPlayerPref_int("badge_Boss_Gold", 1);
+		Do("wait 1", "click UI_Manager BadgeBtClick", "wait 1");
+		var rows = BadgeRows();
+		Assert.Equal(new[] { "badge_Boss_Gold", "badge_Kills_Bronze", "badge_Magic_Silver" },
+			rows.SelectMany(r => new[] { r.badgeBox1, r.badgeBox2 }).Where(b => b.gameObject.activeSelf).Select(b => b.gfx.CurrentSprite.name));
+		Assert.Equal("Kill\n30 enemies", rows[0].badgeBox2.description.text);
+		Assert.Equal(0, rows[1].badgeBox1.transform.localPosition.x);
+		Assert.False(Scene1.badgeScroller.altContent.activeSelf);
+
+		string share = Do("click shareBadgeBt ShareBadge");
+		Assert.Contains("share {shareType=Badge, shareVal=badge_Boss_Gold}", share);
+		Assert.Contains("New badge: badge_Boss_Gold", share);
+	}
+
+	[Fact]
+	public void WithNoBadgeTheOtherContentShows()
+	{
+		Do("wait 1", "click UI_Manager BadgeBtClick", "wait 1");
+		Assert.True(Scene1.badgeScroller.altContent.activeInHierarchy);
+		Assert.False(Scene1.badgeScroller.gameObject.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(2001, "leaderboardScreen_ENTER")]
+	[InlineData(2000, "completionScreen")]
+	public void OnlyAScoreAboveTheTenthEntersItsName(int score, string screen)
+	{
+		Serve(Enumerable.Repeat("BOB\t2000", 10).ToArray());
+		End(score, "wait 2");
+		Assert.Equal(screen, Screen());
+		Assert.Equal(score > 2000, LeaderboardCom.CAN_ENTER);
+	}
+
+	[Theory]
+	[InlineData("alexis", "ALE")]
+	[InlineData("jo", "JO")]
+	public void TheNameIsItsFirstThreeLettersUpperCasedWithAKeyTheServerAccepts(string typed, string name)
+	{
+		Serve();
+		End(777, "wait 2");
+		Do("text NameInput " + typed, "click UI_Manager OnLeaderboardEnterSubmit", "wait 1");
+		Assert.Equal(name + "\t777\n", Stored());
+		Assert.True(LeaderboardCom.IS_SUBMIT_SUCCESS);
+	}
+
+	[Fact]
+	public void TheKeyIsTheLowerCaseHexSha256()
+	{
+		Assert.Equal("ba7816bf8f01cfea414140de5dae2223b00361a396177a9cb410ff61f20015ad", Encryption.Sha256("abc"));
+	}
+
+	[Fact]
+	public void AStoppedServerIsTriedThreeTimesThenTheMessageLeadsToCompletion()
+	{
+		Serve();
+		ScoresServer.Stop(server);
+		server = null;
+		string log = End(900, "wait 0.2");
+		Assert.Equal(3, Count(log, "OnCheckIfCanEnterError"));
+		Assert.Equal(1, Count(log, "ShowMSG"));
+		Assert.True(Scene1.leaderboardCom.errorMSG.gameObject.activeSelf);
+		log = Do("wait 8");
+		Assert.Equal(1, Count(log, "OnLeaderboardCanEnter_ready :"));
+		Assert.Equal("completionScreen", Screen());
+		Assert.False(Scene1.leaderboardCom.errorMSG.gameObject.activeSelf);
+
+		// The retries are spent for good: the next failure shows the message at once.
+		Scene1.leaderboardCom.CheckIfCanEnter(900);
+		log = Do("wait 0.2");
+		Assert.Equal(1, Count(log, "OnCheckIfCanEnterError"));
+		Assert.Equal(1, Count(log, "ShowMSG"));
+	}
+
+	[Fact]
+	public void ACheckLeftUnansweredGivesUpAfterSixSeconds()
+	{
+		Serve();
+		bool answered = false;
+		Do("wait 1");
+		Scene1.leaderboardCom.CheckIfCanEnter(100, () => answered = true);
+		// The board's load takes over the loader the check shares, so the check's answer never comes.
+		Scene1.leaderboardCom.LoadXML();
+		Assert.DoesNotContain("ShowMSG", Do("wait 5.9"));
+		Assert.Contains("ShowMSG", Do("wait 0.2"));
+		Do("wait 3");
+		Assert.True(answered);
+		Assert.False(LeaderboardCom.CAN_ENTER);
+	}
+
+	[Fact]
+	public void OfflineTheOtherBoardShows()
+	{
+		Offline();
+		Do("wait 1", "click UI_Manager ShowLeaderboard", "wait 1");
+		Assert.Equal("leaderboardScreen", Screen());
+		Assert.True(Scene1.ui.loaderBoardScrollerController.altLeaderBoard.activeInHierarchy);
+		Assert.False(Scene1.ui.loaderBoardScrollerController.gameObject.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(200, 100, "500")]
+	[InlineData(5000, 3000, "5000")]
+	public void WithoutANewBestTheBestOfAtLeast500SlidesIn(int best, int score, string shown)
+	{
+		AppManager.SetPlayerPref_int("scoreBestVal", best);
+		Offline();
+		End(score, "wait 8");
+		var s = Scene1.completionScore;
+		Assert.Equal(shown, s.scoreBestText.text);
+		Assert.True(s.scoreBestText.gameObject.activeSelf);
+		Assert.Equal(3, s.scoreBestText.transform.localPosition.x);
+		Assert.Equal(-3, s.scoreText.transform.localPosition.x);
+		Assert.False(s.bestScoreTitle_NEW.activeSelf);
+		Assert.Equal(best, GlobalData.scoreBestVal);
+	}
+
+	[Fact]
+	public void ABetterScoreAloneIsANewBest()
+	{
+		GlobalData.scoreVal = 900;
+		Assert.True(GlobalData.CheckIfIsNewHighSCore());
+		Assert.False(GlobalData.CheckIfIsNewHighSCore());
+		GlobalData.scoreVal = 800;
+		Assert.False(GlobalData.CheckIfIsNewHighSCore());
+		Assert.Equal(900, GlobalData.scoreBestVal);
+	}
+
+	[Theory]
+	[InlineData("CheckIfDistanceReward", "Distance", 1000, 5000, 20000)]
+	[InlineData("CheckIfPickupReward", "Pickup", 25, 100, 500)]
+	[InlineData("CheckIfKillReward", "Kills", 30, 100, 500)]
+	[InlineData("CheckINumBossReward", "Boss", 1, 3, 10)]
+	[InlineData("CheckIWeaponReward", "Weapons", 10, 25, 50)]
+	[InlineData("CheckIMagicReward", "Magic", 10, 50, 100)]
+	[InlineData("CheckINumGamePlayedReward", "TimesPlayed", 10, 50, 100)]
+	[InlineData("CheckIBigScoreReward", "Score", 2000, 10000, 50000)]
+	public void EachTierIsEarnedOnceAtItsThreshold(string check, string kind, int bronze, int silver, int gold)
+	{
+		Func<int, string> earned = total => (string)typeof(GlobalData).GetMethod(check).Invoke(null, new object[] { total });
+		string badge = "badge_" + kind + "_";
+		Assert.Equal("", earned(bronze - 1));
+		Assert.Equal(badge + "Bronze", earned(bronze));
+		Assert.Equal("", earned(silver - 1));
+		// A total past two tiers at once earns both and names the higher.
+		Assert.Equal(badge + "Gold", earned(gold));
+		Assert.Equal("", earned(gold));
+		Assert.Equal(new[] { 1, 2, 3 }, new[] { "Bronze", "Silver", "Gold" }.Select(t => AppManager.GetPlayerPref_int(badge + t)));
+	}
+
+	[Fact]
+	public void SortByTickOrdersTheNamesByTheirTicks()
+	{
+		var names = new System.Collections.Generic.List<string> { "a", "b", "c", "d" };
+		Assert.Equal(new[] { "b", "d", "c", "a" }, ArrayUtil.SortByTick(names, new System.Collections.Generic.List<int> { 9, 1, 5, 2 }));
+	}
+}
