@@ -126,7 +126,7 @@ public static partial class Scene1
 			c.userControl = hero.GetComponent<Platformer2DUserControlSwipe>();
 			c.countDown = countDown;
 			c.black = black;
-			c.goListToEnable = new[] { hudScore };
+			c.goListToEnable = new[] { hudScore, ui.pauseBt.gameObject };
 		});
 	}
 

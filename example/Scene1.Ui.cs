@@ -15,9 +15,6 @@ public static partial class Scene1
 	static partial void Ui()
 	{
 		var screens = new[] { ui.controlCenter, ui.badge, ui.leaderboardScreen, ui.melrifenScreen };
-		// A serialized array is never null in a loaded scene: a screen shown before its fader's Start finds it empty.
-		foreach (var s in new[] { ui.startScreen, ui.pauseScreen, ui.leaderboardScreen_ENTER, ui.leaderboardScreen, ui.completionScreen, ui.dieScreen, ui.controlCenter, ui.badge, ui.melrifenScreen })
-			s.GetComponent<GroupFader>().fadingItemList = new GroupFader.FadingItem[0];
 		hudScore = SceneKit.Go("hud_score", uiRoot);
 		var btList = SceneKit.Go("btList", ui.startScreen.transform);
 		// The reference camera stays full screen: its aspect is the screen's.

@@ -83,7 +83,8 @@ public static partial class Scene1
 	{
 		var go = SceneKit.Go(name, uiRoot);
 		Sprite(go, "screen_bg", 20, 12);
-		SceneKit.Add<GroupFader>(go, g => g.gameObjectList = new GameObject[0]);
+		// A serialized array is never null in a loaded scene: a screen shown before its fader's Start finds it empty.
+		SceneKit.Add<GroupFader>(go, g => { g.gameObjectList = new GameObject[0]; g.fadingItemList = new GroupFader.FadingItem[0]; });
 		return SceneKit.Add<ScreenTransition>(go);
 	}
 

@@ -44,10 +44,23 @@ public static class SceneKit
 		roots.Remove(root);
 	}
 
+	/// <summary>
+	/// The roots wake under one parent, so every object of the scene is active, and found, before the
+	/// first Awake runs; then they stand at the scene's root again.
+	/// </summary>
 	public static void Wake()
 	{
 		var list = new List<GameObject>(roots);
 		roots.Clear();
-		foreach (var go in list) go.SetActive(true);
+		var loading = new GameObject("loading");
+		loading.SetActive(false);
+		foreach (var go in list)
+		{
+			go.transform.parent = loading.transform;
+			go.SetActive(true);
+		}
+		loading.SetActive(true);
+		foreach (var go in list) go.transform.parent = null;
+		UnityEngine.Object.Destroy(loading);
 	}
 }

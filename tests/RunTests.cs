@@ -225,9 +225,10 @@ public class RunTests : Play
 	{
 		Do("click UI_Manager OnClickStartBt", "wait 2");
 		Body().isKinematic = true;
+		Scene1.hero.GetComponent<HeroController.Platformer2DUserControlSwipe>().enabled = false;
 		var counter = DistanceCounter.instance;
 		int best = counter.maxDistance, points = Scene1.scoreHud.point_distance;
-		Func<float, int> at = x => { Scene1.hero.transform.position = new Vector3(x, 0.9f, 0); Do("wait 0.02"); return counter.maxDistance; };
+		Func<float, int> at = x => { Scene1.hero.transform.position = new Vector3(x, 0.9f, 0); Body().velocity = Vector2.zero; Do("wait 0.02"); return counter.maxDistance; };
 		Assert.Equal(best, at(best - 5));
 		Assert.Equal(best, at(best));
 		Assert.Equal(points, Scene1.scoreHud.point_distance);

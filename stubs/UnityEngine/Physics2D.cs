@@ -125,7 +125,12 @@ namespace UnityEngine
 				if (c.live) all.Add(new Shape(c));
 			var ground = all.FindAll(s => !s.c.isTrigger && s.body == null);
 			foreach (Rigidbody2D b in Object.FindObjectsOfType<Rigidbody2D>())
-				if (!b.isKinematic && b.gameObject.activeInHierarchy) Step(b, dt, all.FindAll(s => !s.c.isTrigger && s.body == b), ground);
+			{
+				if (!b.gameObject.activeInHierarchy) continue;
+				// A kinematic body keeps moving by its velocity, untouched by gravity and ground.
+				if (b.isKinematic) b.transform.position += (Vector3)(b.velocity * dt);
+				else Step(b, dt, all.FindAll(s => !s.c.isTrigger && s.body == b), ground);
+			}
 			foreach (Shape s in all) s.Take();
 
 			var now = new HashSet<(Collider2D, Collider2D)>(new PairComparer());
