@@ -44,13 +44,19 @@ public class BoardTests : Play, IDisposable
 		InternetUtils.isChecked = false;
 	}
 
-	/// <summary>The game ends with this score and counts, as the hero's last death ends it; returns what the wait printed.</summary>
-	static string End(int score, string wait, int distance = 0, int pickups = 0)
+	/// <summary>A run where a pickup worth these points is taken after 2 s; then the debug key kills the hero, ending the game.</summary>
+	static string Die(int pickup, string wait)
+	{
+		Do("click UI_Manager OnClickStartBt", "wait 2");
+		ScoreHUD.AddPoint(pickup);
+		return Do("key A", wait);
+	}
+
+	/// <summary>The game ends with exactly this score, through the game's own event; returns what the wait printed.</summary>
+	static string End(int score, string wait)
 	{
 		Do("wait 1");
 		GlobalData.scoreVal = ScoreHUD.instance.totalPoint = ScoreHUD.totalPointToDisplay = score;
-		GlobalData.scoreDistanceVal = distance;
-		GlobalData.scorePickupVal = pickups;
 		GlobalEventManager.DispatchGlobalEvent("NC_GameEnd");
 		return Do(wait);
 	}
@@ -80,18 +86,19 @@ public class BoardTests : Play, IDisposable
 	public void AQualifyingScoreEntersItsNameAndTheBoardListsIt()
 	{
 		Serve();
-		End(1234, "wait 2");
+		Die(123, "wait 4");
 		Assert.Equal("leaderboardScreen_ENTER", Screen());
+		string score = GlobalData.scoreVal.ToString();
 		string submit = Do("text NameInput alexis", "click UI_Manager OnLeaderboardEnterSubmit", "wait 1", "click UI_Manager OnLeaderboardEnterSubmit", "wait 1");
 		Assert.Equal(1, Count(submit, "p_response : success"));
-		Assert.Equal("ALE\t1234\n", Stored());
+		Assert.Equal("ALE\t" + score + "\n", Stored());
 		Assert.Equal("completionScreen", Screen());
 
 		Do("click UI_Manager ShowLeaderboard", "wait 2");
 		Assert.Equal("leaderboardScreen", Screen());
 		var rows = Rows();
 		Assert.Equal(10, rows.Length);
-		Assert.Equal("1 ALE 1234", rows[0]);
+		Assert.Equal("1 ALE " + score, rows[0]);
 		Assert.Equal("10 --- 0", rows[9]);
 		Assert.False(Scene1.ui.loaderBoardScrollerController.loadingMsg.activeSelf);
 	}
@@ -100,21 +107,23 @@ public class BoardTests : Play, IDisposable
 	public void TheCompletionCountsUpANewBestAndShowsTheBadgesEarned()
 	{
 		Offline();
-		End(3000, "wait 3.5", 1000, 25);
+		AppManager.SetPlayerPref_int("scoreDistanceVal_ValTotal", 999);
+		AppManager.SetPlayerPref_int("scorePickupVal_ValTotal", 24);
+		Die(300, "wait 5");
 		Assert.Equal("completionScreen", Screen());
 		var s = Scene1.completionScore;
-		Do("wait 1");
-		Assert.InRange(int.Parse(s.scoreText.text), 1, 2999);
-		Do("wait 2");
-		Assert.Equal("3000", s.scoreText.text);
-		Assert.Equal(3000, GlobalData.scoreBestVal);
+		var shown = Enumerable.Range(0, 25).Select(i => { Do("wait 0.1"); return s.scoreText.text; }).Distinct().ToList();
+		Assert.True(shown.Count > 5);
+		Assert.Equal(GlobalData.scoreVal.ToString(), shown.Last());
+		Assert.Equal(GlobalData.scoreVal, GlobalData.scoreBestVal);
 		Assert.True(s.bestScoreTitle_NEW.activeSelf);
 		Assert.False(s.scoreBestText.gameObject.activeSelf);
 		Color blink = s.scoreText.color;
 		Do("wait 0.3");
 		Assert.NotEqual(blink, s.scoreText.color);
 
-		// The new best of 3000 earns the score's badge too.
+		// The stored totals pass the first distance and pickup thresholds, and the new best of 3000 and more the score's.
+		Do("wait 1");
 		var row = Scene1.completionBadge.badgeList_X3;
 		Assert.True(row[0].transform.parent.gameObject.activeSelf);
 		Assert.Equal(new[] { "badge_Distance_Bronze", "badge_Pickup_Bronze", "badge_Score_Bronze" }, row.Select(b => b.CurrentSprite.name));

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene 1's small helpers: the sky scrolling on real time, the black ground under the view, the
+/// axe's glint kept unmirrored, props removed or put out behind the hero, a rock put back on restart,
+/// a random decoration on a ground tile, the zoom, boss music and enemy skin zones, the touch flash.
+/// </summary>
+public static partial class Scene1
+{
+	public static GameObject debris, torch, rock, bossZone, touchGFX;
+
+	static partial void Helpers()
+	{
+		var cam = gameCam.gameObject;
+		var sky = SceneKit.Go("skyScroll", cam, 0, 3);
+		SceneKit.Add<Renderer>(sky);
+		SceneKit.Add<TextureScroller>(sky);
+		SceneKit.Add<blackGroundBG>(Sprite(SceneKit.Go("blackGround", cam, 0, -6), "blackGround", 40, 4).gameObject);
+		SceneKit.Add<ScalePositive>(Sprite(SceneKit.Go("axeGlint", heroSpine.Axe, 0.3f, 0.3f), "glint", 0.3f, 0.3f).gameObject);
+
+		debris = Sprite(SceneKit.Go("debris", (Transform)null, 3, 0.3f), "debris", 1, 0.6f).gameObject;
+		SceneKit.Add<WhenOutRemover>(debris);
+		torch = SceneKit.Go("torch", (Transform)null, 6, 1);
+		SceneKit.Add<ParticleSystem>(torch);
+		SceneKit.Add<AudioFireCounter>(torch);
+		SceneKit.Add<DisableAtDistance>(torch, d => { d.target = hero.transform; d.maxDistance = 12; });
+		rock = Sprite(SceneKit.Go("rock", (Transform)null, 9, 5), "rock", 1, 1).gameObject;
+		SceneKit.Add<Rigidbody2D>(rock);
+		SceneKit.Add<BoxCollider2D>(rock, c => c.size = new Vector2(1, 1));
+		SceneKit.Add<StateReseter>(rock);
+
+		// The first tile after the start one shows one of its decorations, picked on each spawn.
+		var tile = groundFactory.prefabGroupList[0].spawnPool._perPrefabPoolOptions[1].prefab.gameObject;
+		var deco = SceneKit.Go("deco", tile, 4, 0);
+		foreach (var name in new[] { "grass", "stone", "bush" }) Sprite(SceneKit.Go(name, deco), name, 1, 0.5f);
+		SceneKit.Add<RandomItem>(deco, r => r.itemList = new GameObject[0]);
+
+		SceneKit.Add<ZoomZone>(Area("zoomZone", 12), z => { z.zoomVal = 0.8f; z.time = 1; });
+		bossZone = Area("bossZone", 20);
+		SceneKit.Add<ZoneMusic>(bossZone, z => z.musicType = ZoneMusic.MusicType.MUSIC_BOSS_1);
+		SceneKit.Add<BossMusicManager>(bossZone);
+		SceneKit.Add<WhenOutRemover>(bossZone);
+		SceneKit.Add<Zone_enemySkin>(Area("enemySkinZone", 30), z => z.m_enemySkinType = SkinSetter.Type.Knight_Blue);
+
+		touchGFX = SceneKit.Go("touchGFX", uiRoot);
+		Sprite(SceneKit.Go("flash", touchGFX), "flash", 20, 12);
+		SceneKit.Add<TouchGFX>(touchGFX);
+	}
+
+	/// <summary>A trigger across the run's height, the hero passing through it.</summary>
+	static GameObject Area(string name, float x)
+	{
+		var go = SceneKit.Go(name, (Transform)null, x, 3);
+		SceneKit.Add<BoxCollider2D>(go, c => { c.isTrigger = true; c.size = new Vector2(1, 6); });
+		return go;
+	}
+}
