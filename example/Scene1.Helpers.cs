@@ -29,17 +29,19 @@ public static partial class Scene1
 		SceneKit.Add<BoxCollider2D>(rock, c => c.size = new Vector2(1, 1));
 		SceneKit.Add<StateReseter>(rock);
 
-		// The first tile after the start one shows one of its decorations, picked on each spawn.
-		var tile = groundFactory.prefabGroupList[0].spawnPool._perPrefabPoolOptions[1].prefab.gameObject;
-		var deco = SceneKit.Go("deco", tile, 4, 0);
-		foreach (var name in new[] { "grass", "stone", "bush" }) Sprite(SceneKit.Go(name, deco), name, 1, 0.5f);
-		SceneKit.Add<RandomItem>(deco, r => r.itemList = new GameObject[0]);
+		// The second group's tiles each show one of their decorations, picked on each spawn.
+		foreach (var tile in groundFactory.prefabGroupList[1].spawnPool._perPrefabPoolOptions)
+		{
+			var deco = SceneKit.Go("deco", tile.prefab, 4, 0);
+			foreach (var name in new[] { "grass", "stone", "bush" }) Sprite(SceneKit.Go(name, deco), name, 1, 0.5f);
+			SceneKit.Add<RandomItem>(deco, r => r.itemList = new GameObject[0]);
+		}
 
 		SceneKit.Add<ZoomZone>(Area("zoomZone", 12), z => { z.zoomVal = 0.8f; z.time = 1; });
 		bossZone = Area("bossZone", 20);
 		SceneKit.Add<ZoneMusic>(bossZone, z => z.musicType = ZoneMusic.MusicType.MUSIC_BOSS_1);
 		SceneKit.Add<BossMusicManager>(bossZone);
-		SceneKit.Add<WhenOutRemover>(bossZone);
+		SceneKit.Add<WhenOutRemover>(bossZone, w => w.maxDistance = 16);
 		SceneKit.Add<Zone_enemySkin>(Area("enemySkinZone", 30), z => z.m_enemySkinType = SkinSetter.Type.Knight_Blue);
 
 		touchGFX = SceneKit.Go("touchGFX", uiRoot);
