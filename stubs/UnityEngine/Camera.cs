@@ -12,7 +12,7 @@ namespace UnityEngine
 			get
 			{
 				foreach (Camera c in FindObjectsOfType<Camera>())
-					if (c.enabled && c.gameObject.activeInHierarchy && c.CompareTag("MainCamera")) return c;
+					if (c.enabled && c.CompareTag("MainCamera")) return c;
 				return null;
 			}
 		}

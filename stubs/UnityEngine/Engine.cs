@@ -9,13 +9,13 @@ namespace UnityEngine
 {
 	static class Engine
 	{
-		internal class Invocation { public MonoBehaviour owner; public string method; public double time; public float repeat; }
+		internal class Invocation { public MonoBehaviour owner; public string method; public double time; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
-		static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+		static readonly List<Object> pendingDestroys = new List<Object>();
 		internal static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
 		internal static int? pendingLevel;
 		internal static int loadedLevel;
@@ -74,7 +74,7 @@ namespace UnityEngine
 		{
 			mb.awoken = true;
 			Message(mb, "Awake");
-			if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Message(mb, "OnEnable");
+			if (Running(mb)) Message(mb, "OnEnable");
 		}
 
 		internal static void ActiveChanged(GameObject go, bool was)
@@ -102,13 +102,13 @@ namespace UnityEngine
 			{
 				if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
 				if (mb.awoken && mb.enabled) Message(mb, "OnDisable");
-				StopCoroutines(x => ReferenceEquals(x.owner, mb));
+				mb.StopAllCoroutines();
 			}
 			foreach (Transform child in go.transform)
 				if (child.gameObject.activeSelf) Deactivate(child.gameObject);
 		}
 
-		internal static void QueueDestroy(Object obj, double at) { pendingDestroys.Add(new KeyValuePair<Object, double>(obj, at)); }
+		internal static void QueueDestroy(Object obj) { pendingDestroys.Add(obj); }
 
 		internal static void DestroyNow(Object obj)
 		{
@@ -142,8 +142,8 @@ namespace UnityEngine
 			{
 				if (active && mb.awoken && mb.enabled) Message(mb, "OnDisable");
 				if (mb.awoken) Message(mb, "OnDestroy");
-				StopCoroutines(x => ReferenceEquals(x.owner, mb));
-				invokes.RemoveAll(i => ReferenceEquals(i.owner, mb));
+				mb.StopAllCoroutines();
+				mb.CancelInvoke();
 				behaviours.Remove(mb);
 			}
 			c.destroyed = true;
@@ -214,9 +214,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat)
+		internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
 		{
-			invokes.Add(new Invocation { owner = mb, method = method, time = time + delay, repeat = repeat });
+			invokes.Add(new Invocation { owner = mb, method = method, time = time + delay });
 		}
 
 		// One frame, in the engine's order.
@@ -247,7 +247,7 @@ namespace UnityEngine
 			foreach (var i in invokes.OrderBy(x => x.time).ToArray())
 			{
 				if (i.time > time + Epsilon || !invokes.Contains(i)) continue;
-				if (i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
+				invokes.Remove(i);
 				Call(i.owner, i.method, null);
 			}
 			GUI.BeginPass();
@@ -257,8 +257,9 @@ namespace UnityEngine
 			foreach (var c in coroutines.ToArray())
 				if (!c.done && c.endOfFrame && c.resumeFrame <= frameCount) { c.endOfFrame = false; Step(c); }
 			inEndOfFrame = false;
-			foreach (var d in pendingDestroys.ToArray())
-				if (d.Value <= time + Epsilon) { pendingDestroys.Remove(d); DestroyNow(d.Key); }
+			var doomed = pendingDestroys.ToArray();
+			pendingDestroys.Clear();
+			foreach (var obj in doomed) DestroyNow(obj);
 			if (pendingLevel.HasValue)
 			{
 				int level = pendingLevel.Value;
@@ -295,16 +296,20 @@ namespace UnityEngine
 				Debug.LogError("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
-			foreach (var go in objects.ToArray())
-				if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
+			DestroyRoots();
 			loadedLevel = index;
 			scenes[index]();
 		}
 
-		internal static void Clear()
+		static void DestroyRoots()
 		{
 			foreach (var go in objects.ToArray())
-				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+				if (go.transform.parent == null) DestroyNow(go);
+		}
+
+		internal static void Clear()
+		{
+			DestroyRoots();
 			// What OnDestroy made meanwhile dies too, so no static reference keeps a live object past the reset.
 			foreach (var go in objects)
 			{

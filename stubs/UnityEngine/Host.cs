@@ -5,8 +5,7 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		public static float frameRate = 60;
-		public static string prefsFile;
+		internal const float frameRate = 60;
 
 		public static event Action onReset;
 		public static event Action onUpdate;
@@ -21,11 +20,10 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Engine.Clear();
-			Time.fixedDeltaTime = 0.02f;
 			Input.Clear();
 			GUI.Clear();
 			PlayerPrefs.Clear();
-			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			SetOnline(true);
 			if (onReset != null) onReset();
 		}
 
@@ -39,7 +37,6 @@ namespace UnityEngine
 
 		/// <summary>The key is down during the next frame.</summary>
 		public static void PressKey(KeyCode key) { Input.Press(key); }
-		public static void PressKey(string name) { Input.Press(Input.Parse(name)); }
 
 		public static void SetScreen(int width, int height) { Screen.SetSize(width, height); }
 		public static void SetOnline(bool online)
@@ -57,14 +54,12 @@ namespace UnityEngine
 		public static float time { get { return (float)(Engine.inFixed ? Engine.fixedTime : Engine.time); } }
 		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime : Engine.deltaTime; } }
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = Math.Max(0, value); } }
-		public static float unscaledTime { get { return (float)Engine.unscaledTime; } }
 		public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
 		public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
-		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount { get { return Engine.frameCount; } }
+		public static float fixedDeltaTime { get { return 0.02f; } }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{

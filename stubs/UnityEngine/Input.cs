@@ -6,10 +6,9 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Return = 13, Escape = 27, Space = 32,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
 		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
 		KeypadPeriod, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
 		UpArrow, DownArrow, RightArrow, LeftArrow,
@@ -22,14 +21,12 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyDown(string name) { return down.Contains(Parse(name, false)); }
-		public static bool GetKey(string name) { return down.Contains(Parse(name, false)); }
+		public static bool GetKeyDown(string name) { return down.Contains(Parse(name)); }
 
 		// The engine's key names: "a", "1", "[+]", "up", "space"...
 		static string Name(KeyCode k)
 		{
-			if (k >= KeyCode.A && k <= KeyCode.Z) return ((char)k).ToString();
-			if (k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) return ((char)k).ToString();
+			if (k >= KeyCode.A && k <= KeyCode.Z || k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) return ((char)k).ToString();
 			if (k >= KeyCode.Keypad0 && k <= KeyCode.Keypad9) return "[" + (k - KeyCode.Keypad0) + "]";
 			switch (k)
 			{
@@ -48,13 +45,10 @@ namespace UnityEngine
 			return k.ToString().ToLowerInvariant();
 		}
 
-		// The host may also name a key as KeyCode does.
-		internal static KeyCode Parse(string name, bool orEnumName = true)
+		static KeyCode Parse(string name)
 		{
 			foreach (KeyCode k in Enum.GetValues(typeof(KeyCode)))
 				if (Name(k) == name) return k;
-			KeyCode byEnum;
-			if (orEnumName && Enum.TryParse(name, true, out byEnum)) return byEnum;
 			throw new ArgumentException("Input Key named: " + name + " is unknown");
 		}
 

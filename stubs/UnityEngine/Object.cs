@@ -26,15 +26,8 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static void Destroy(Object obj, float t = 0) { if (obj) Engine.QueueDestroy(obj, Time.time + t); }
+		public static void Destroy(Object obj) { if (obj) Engine.QueueDestroy(obj); }
 
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			var go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go != null) go.keepOnLoad = true;
-		}
-
-		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
@@ -58,14 +51,12 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool keepOnLoad;
 		bool m_activeSelf = true;
 		Transform m_transform;
 
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -193,7 +184,7 @@ namespace UnityEngine
 	// Instantiate: copies a tree, then points every reference into the original tree at the copy's counterpart.
 	static class Cloner
 	{
-		static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
+		static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(object), typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
 
 		public static Object Clone(Object original)
 		{
@@ -203,7 +194,6 @@ namespace UnityEngine
 			copy.gameObject.name = root.name + "(Clone)";
 			copy.localPosition = root.transform.position;
 			copy.localRotation = root.transform.rotation;
-			copy.localScale = root.transform.localScale;
 			foreach (var pair in map.ToArray())
 				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
 			if (copy.gameObject.activeSelf) Engine.ActiveChanged(copy.gameObject, false);
@@ -232,9 +222,10 @@ namespace UnityEngine
 			return copy.transform;
 		}
 
+		// The fields declared below the engine's base classes (and below object, for a serializable class).
 		static void CopyFields(object from, object to, Dictionary<object, object> map)
 		{
-			for (Type type = from.GetType(); type != null && !engineBases.Contains(type); type = type.BaseType)
+			for (Type type = from.GetType(); !engineBases.Contains(type); type = type.BaseType)
 				foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 		}
@@ -242,8 +233,9 @@ namespace UnityEngine
 		static object CopyValue(object v, Dictionary<object, object> map)
 		{
 			object mapped;
-			if (v == null || v is Object && !map.TryGetValue(v, out mapped)) return v;
+			if (v == null) return null;
 			if (map.TryGetValue(v, out mapped)) return mapped;
+			if (v is Object) return v;
 			if (v is Delegate d)
 			{
 				Delegate result = null;
@@ -268,13 +260,11 @@ namespace UnityEngine
 				return nl;
 			}
 			// Serializable classes of the game and its plug-ins are values to the engine, as UnityEvent is.
-			if (type.IsClass && type.IsSerializable && type != typeof(string) && !type.Assembly.FullName.StartsWith("System") && type.Assembly != typeof(object).Assembly)
+			if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !type.Assembly.FullName.StartsWith("System"))
 			{
 				var copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 				map[v] = copy;
-				for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						f.SetValue(copy, CopyValue(f.GetValue(v), map));
+				CopyFields(v, copy, map);
 				return copy;
 			}
 			return v;

@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
-
 	public struct LayerMask
 	{
 		public int value;
@@ -21,10 +19,7 @@ namespace UnityEngine
 		public float mass = 1;
 		public bool isKinematic;
 
-		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-		{
-			velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
-		}
+		public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
 	}
 
 	public abstract class Collider2D : Behaviour
@@ -41,10 +36,8 @@ namespace UnityEngine
 			return p + new Vector2(offset.x * s.x, offset.y * s.y);
 		}
 
-		// Half extents in world space; a circle gives its radius on both axes.
+		// Half extents in world space.
 		internal abstract Vector2 Half();
-		internal virtual bool round { get { return false; } }
-		internal bool live { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -55,19 +48,6 @@ namespace UnityEngine
 		{
 			Vector3 s = transform.lossyScale;
 			return new Vector2(Mathf.Abs(size.x * s.x) / 2, Mathf.Abs(size.y * s.y) / 2);
-		}
-	}
-
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-
-		internal override bool round { get { return true; } }
-		internal override Vector2 Half()
-		{
-			Vector3 s = transform.lossyScale;
-			float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
-			return new Vector2(r, r);
 		}
 	}
 
@@ -112,8 +92,7 @@ namespace UnityEngine
 		{
 			var found = new List<Collider2D>();
 			foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
-				if (c.live && (layerMask & (1 << c.gameObject.layer)) != 0
-					&& Touch(point, new Vector2(radius, radius), true, c.Center(), c.Half(), c.round))
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && TouchCircle(point, radius, c.Center(), c.Half()))
 					found.Add(c);
 			return found.ToArray();
 		}
@@ -122,11 +101,10 @@ namespace UnityEngine
 		{
 			var all = new List<Shape>();
 			foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
-				if (c.live) all.Add(new Shape(c));
+				if (c.enabled) all.Add(new Shape(c));
 			var ground = all.FindAll(s => !s.c.isTrigger && s.body == null);
 			foreach (Rigidbody2D b in Object.FindObjectsOfType<Rigidbody2D>())
 			{
-				if (!b.gameObject.activeInHierarchy) continue;
 				// A kinematic body keeps moving by its velocity, untouched by gravity and ground.
 				if (b.isKinematic) b.transform.position += (Vector3)(b.velocity * dt);
 				else Step(b, dt, all.FindAll(s => !s.c.isTrigger && s.body == b), ground);
@@ -139,7 +117,7 @@ namespace UnityEngine
 				{
 					Shape a = all[i], o = all[j];
 					if (!(a.c.isTrigger || o.c.isTrigger) || (a.body == null && o.body == null) || a.body == o.body) continue;
-					if (!Touch(a.center, a.half, a.c.round, o.center, o.half, o.c.round)) continue;
+					if (!Touch(a.center, a.half, o.center, o.half)) continue;
 					var pair = contacts.Contains((o.c, a.c)) ? (o.c, a.c) : (a.c, o.c);
 					now.Add(pair);
 					Notify(pair, contacts.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
@@ -195,13 +173,16 @@ namespace UnityEngine
 			if (b != null && b.gameObject != go) b.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
 		}
 
-		static bool Touch(Vector2 ca, Vector2 ha, bool ra, Vector2 cb, Vector2 hb, bool rb)
+		static bool Touch(Vector2 ca, Vector2 ha, Vector2 cb, Vector2 hb)
 		{
-			if (ra && rb) return Vector2.Distance(ca, cb) <= ha.x + hb.x;
-			if (!ra && !rb) return Mathf.Abs(ca.x - cb.x) <= ha.x + hb.x && Mathf.Abs(ca.y - cb.y) <= ha.y + hb.y;
-			if (ra) return Touch(cb, hb, rb, ca, ha, ra);
-			Vector2 near = new Vector2(Mathf.Clamp(cb.x, ca.x - ha.x, ca.x + ha.x), Mathf.Clamp(cb.y, ca.y - ha.y, ca.y + ha.y));
-			return Vector2.Distance(near, cb) <= hb.x;
+			return Mathf.Abs(ca.x - cb.x) <= ha.x + hb.x && Mathf.Abs(ca.y - cb.y) <= ha.y + hb.y;
+		}
+
+		// A circle against a box: the box's point nearest the circle's centre lies within the radius.
+		static bool TouchCircle(Vector2 center, float radius, Vector2 cb, Vector2 hb)
+		{
+			Vector2 near = new Vector2(Mathf.Clamp(center.x, cb.x - hb.x, cb.x + hb.x), Mathf.Clamp(center.y, cb.y - hb.y, cb.y + hb.y));
+			return Vector2.Distance(near, center) <= radius;
 		}
 	}
 }

@@ -1,7 +1,5 @@
 // Stand-in for the engine's rendering types: they keep what they are told and draw nothing.
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 
 namespace UnityEngine
 {
@@ -49,25 +47,19 @@ namespace UnityEngine
 		public void SetTextureOffset(string name, Vector2 offset) { offsets[name] = offset; }
 	}
 
-	public class Texture : Object
+	public enum TextureFormat { RGB24 = 3 }
+
+	public class Texture2D : Object
 	{
-		public int width { get; protected set; }
-		public int height { get; protected set; }
-	}
+		public int width { get; private set; }
+		public int height { get; private set; }
 
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
-
-	public class Texture2D : Texture
-	{
-		readonly TextureFormat format;
-
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 		}
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
 		// Takes the size from the PNG header (IHDR's width and height, big-endian, at bytes 16 and 20).
 		public bool LoadImage(byte[] data)
@@ -81,53 +73,6 @@ namespace UnityEngine
 		// Nothing is drawn, so what is read is blank.
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
-
-		// A blank image of the texture's size.
-		public byte[] EncodeToPNG()
-		{
-			int channels = format == TextureFormat.RGB24 ? 3 : 4;
-			var raw = new MemoryStream();
-			using (var z = new ZLibStream(raw, CompressionLevel.Optimal, true))
-			{
-				var row = new byte[1 + width * channels];
-				for (int y = 0; y < height; y++) z.Write(row, 0, row.Length);
-			}
-			var png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-			var ihdr = new byte[13];
-			Put(ihdr, 0, width);
-			Put(ihdr, 4, height);
-			ihdr[8] = 8;
-			ihdr[9] = (byte)(channels == 3 ? 2 : 6);
-			Chunk(png, "IHDR", ihdr);
-			Chunk(png, "IDAT", raw.ToArray());
-			Chunk(png, "IEND", new byte[0]);
-			return png.ToArray();
-		}
-
-		static void Put(byte[] b, int at, int v)
-		{
-			b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v;
-		}
-
-		static void Chunk(Stream s, string type, byte[] data)
-		{
-			var body = new byte[4 + data.Length];
-			for (int i = 0; i < 4; i++) body[i] = (byte)type[i];
-			data.CopyTo(body, 4);
-			var n = new byte[4];
-			Put(n, 0, data.Length);
-			s.Write(n, 0, 4);
-			s.Write(body, 0, body.Length);
-			uint crc = 0xFFFFFFFF;
-			foreach (byte b in body)
-			{
-				crc ^= b;
-				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-			}
-			Put(n, 0, (int)~crc);
-			s.Write(n, 0, 4);
-		}
 	}
 
 	public class TextMesh : Component
@@ -146,7 +91,7 @@ namespace UnityEngine
 
 		void OnEnable() { started = Time.time; }
 
-		public bool IsAlive(bool withChildren = true)
+		public bool IsAlive(bool withChildren)
 		{
 			if (withChildren)
 			{

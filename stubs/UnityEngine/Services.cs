@@ -12,8 +12,8 @@ namespace UnityEngine
 	{
 		static Dictionary<string, object> store;
 
-		// Kept in the file GAME_PREFS_FILE or Host.prefsFile names, as a device keeps them; else in memory.
-		static string file { get { return Host.prefsFile ?? Environment.GetEnvironmentVariable("GAME_PREFS_FILE"); } }
+		// Kept in the file GAME_PREFS_FILE names, as a device keeps them; else in memory.
+		static string file { get { return Environment.GetEnvironmentVariable("GAME_PREFS_FILE"); } }
 
 		static Dictionary<string, object> Store
 		{
@@ -25,8 +25,7 @@ namespace UnityEngine
 					foreach (var kv in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)))
 					{
 						string v = kv.Value.Substring(2);
-						store[kv.Key] = kv.Value[0] == 'i' ? int.Parse(v, CultureInfo.InvariantCulture)
-							: kv.Value[0] == 'f' ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+						store[kv.Key] = kv.Value[0] == 'i' ? int.Parse(v, CultureInfo.InvariantCulture) : (object)float.Parse(v, CultureInfo.InvariantCulture);
 					}
 				return store;
 			}
@@ -35,26 +34,23 @@ namespace UnityEngine
 		internal static void Clear() { store = null; }
 
 		static void Set(string key, object value) { Store[key] = value; Save(); }
-		static T Get<T>(string key, T defaultValue)
+		static T Get<T>(string key)
 		{
 			object v;
-			return Store.TryGetValue(key, out v) && v is T ? (T)v : defaultValue;
+			return Store.TryGetValue(key, out v) && v is T ? (T)v : default(T);
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value); }
-		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
-		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+		public static int GetInt(string key) { return Get<int>(key); }
+		public static float GetFloat(string key) { return Get<float>(key); }
 		public static bool HasKey(string key) { return Store.ContainsKey(key); }
-		public static void DeleteKey(string key) { Store.Remove(key); Save(); }
 		public static void DeleteAll() { Store.Clear(); Save(); }
 
-		public static void Save()
+		static void Save()
 		{
 			if (file == null) return;
-			var lines = Store.ToDictionary(kv => kv.Key, kv => (kv.Value is int ? "i:" : kv.Value is float ? "f:" : "s:")
+			var lines = Store.ToDictionary(kv => kv.Key, kv => (kv.Value is int ? "i:" : "f:")
 				+ Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
 			File.WriteAllText(file, JsonSerializer.Serialize(lines));
 		}
@@ -64,7 +60,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Log("Warning: " + message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 		public static void LogException(Exception e)
 		{

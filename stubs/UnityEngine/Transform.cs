@@ -15,23 +15,23 @@ namespace UnityEngine
 
 		internal Transform() { }
 
-		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-
-		public void SetParent(Transform p, bool worldPositionStays = true)
+		// The world position, rotation and scale stay.
+		public Transform parent
 		{
-			if (p == m_parent) return;
-			bool was = gameObject.activeInHierarchy;
-			Vector3 pos = position, scale = lossyScale;
-			Quaternion rot = rotation;
-			SetParentSilently(p);
-			if (worldPositionStays)
+			get { return m_parent; }
+			set
 			{
+				if (value == m_parent) return;
+				bool was = gameObject.activeInHierarchy;
+				Vector3 pos = position, scale = lossyScale;
+				Quaternion rot = rotation;
+				SetParentSilently(value);
 				position = pos;
 				rotation = rot;
-				Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+				Vector3 ps = value != null ? value.lossyScale : Vector3.one;
 				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+				Engine.ActiveChanged(gameObject, was);
 			}
-			Engine.ActiveChanged(gameObject, was);
 		}
 
 		internal void SetParentSilently(Transform p)
@@ -68,8 +68,7 @@ namespace UnityEngine
 			set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
 
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 lossyScale { get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); } }
 
