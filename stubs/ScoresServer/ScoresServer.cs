@@ -16,7 +16,6 @@ public static class ScoresServer
 	// The game's LeaderboardCom hashes with this salt; both ends must agree.
 	const string Salt = "YOUR_SALT_HERE";
 	const int TopCount = 10;
-	static readonly object fileLock = new object();
 
 	public static void Main(string[] args)
 	{
@@ -67,7 +66,7 @@ public static class ScoresServer
 			NameValueCollection form;
 			using (StreamReader reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
 				form = HttpUtility.ParseQueryString(reader.ReadToEnd());
-			ReplyText(ctx, Leaderboard(form, dataDir));
+			Reply(ctx, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes(Leaderboard(form, dataDir)));
 		}
 		else if (path == "leaderboard.xml")
 		{
@@ -76,7 +75,7 @@ public static class ScoresServer
 		else
 		{
 			string file = Path.Combine(dataDir, path);
-			if (path.Length == 0 || !File.Exists(file)) { Reply(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("not found")); return; }
+			if (!File.Exists(file)) { Reply(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("not found")); return; }
 			string type = file.EndsWith(".png") ? "image/png" : file.EndsWith(".xml") ? "text/xml; charset=utf-8" : "application/octet-stream";
 			Reply(ctx, 200, type, File.ReadAllBytes(file));
 		}
@@ -95,9 +94,7 @@ public static class ScoresServer
 		{
 			string name = form["name"];
 			if (form["key"] != Sha256(Salt + name + score)) return "error";
-			int value = int.Parse(score);
-			lock (fileLock)
-				File.AppendAllText(Path.Combine(dataDir, "leaderboard.txt"), name + "\t" + value + "\n");
+			File.AppendAllText(Path.Combine(dataDir, "leaderboard.txt"), name + "\t" + int.Parse(score) + "\n");
 			return "success";
 		}
 		return "error";
@@ -107,11 +104,9 @@ public static class ScoresServer
 	static List<KeyValuePair<string, int>> Top(string dataDir)
 	{
 		string file = Path.Combine(dataDir, "leaderboard.txt");
-		string[] lines;
-		lock (fileLock)
-			lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
-		return lines.Where(l => l.Contains('\t'))
-			.Select(l => new KeyValuePair<string, int>(l.Substring(0, l.LastIndexOf('\t')), int.Parse(l.Substring(l.LastIndexOf('\t') + 1))))
+		string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+		return lines.Select(l => l.Split('\t'))
+			.Select(f => new KeyValuePair<string, int>(f[0], int.Parse(f[1])))
 			.OrderByDescending(e => e.Value).Take(TopCount).ToList();
 	}
 
@@ -127,12 +122,7 @@ public static class ScoresServer
 	// As the game's Encryption.Sha256: lower-case hex of SHA-256 over the UTF-8 text.
 	static string Sha256(string text)
 	{
-		return Convert.ToHexStringLower(SHA256.HashData(Encoding.UTF8.GetBytes(text ?? "")));
-	}
-
-	static void ReplyText(HttpListenerContext ctx, string text)
-	{
-		Reply(ctx, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes(text));
+		return Convert.ToHexStringLower(SHA256.HashData(Encoding.UTF8.GetBytes(text)));
 	}
 
 	static void Reply(HttpListenerContext ctx, int status, string type, byte[] body)

@@ -28,15 +28,15 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			store[key] = value;
 		}
 
-		// As PlayerPrefs: a missing key, or one stored with another type, reads as the default.
-		public static int GetInt(string key, int defaultValue = 0)
+		// As PlayerPrefs: a missing key, or one stored with another type, reads 0.
+		public static int GetInt(string key)
 		{
-			return store.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+			return store.TryGetValue(key, out object v) && v is int i ? i : 0;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
+		public static float GetFloat(string key)
 		{
-			return store.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+			return store.TryGetValue(key, out object v) && v is float f ? f : 0f;
 		}
 	}
 }

@@ -42,9 +42,7 @@ namespace DG.Tweening
 
 		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
 		{
-			return Add(new TweenerCore<Vector3>(getter, setter, endValue, duration,
-				(a, b, t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t),
-				(a, b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z)));
+			return Add(new TweenerCore<Vector3>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b));
 		}
 
 		public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
@@ -66,7 +64,7 @@ namespace DG.Tweening
 			float scaled = Time.deltaTime * timeScale;
 			float unscaled = Time.unscaledDeltaTime * timeScale;
 			int n = tweens.Count;
-			for (int i = 0; i < n && i < tweens.Count; i++)
+			for (int i = 0; i < n; i++)
 			{
 				Tween t = tweens[i];
 				if (t.active) t.Update(t.isIndependentUpdate ? unscaled : scaled);
@@ -105,15 +103,9 @@ namespace DG.Tweening
 		bool started;
 		float elapsed;
 
-		// Kill(true) jumps to the end and fires OnComplete first.
+		// The game only kills without completing: the tween stops where it is, with no callback.
 		public void Kill(bool complete = false)
 		{
-			if (!active) return;
-			if (complete)
-			{
-				Update(float.PositiveInfinity);
-				return;
-			}
 			active = false;
 		}
 
@@ -141,7 +133,7 @@ namespace DG.Tweening
 			}
 			elapsed += dt;
 			// The small margin absorbs the rounding of summed frame times, so a 1 s tween ends on frame 60.
-			bool done = duration <= 0 || float.IsInfinity(elapsed) || (loops >= 0 && elapsed >= duration * loops - 1e-4f);
+			bool done = duration <= 0 || (loops >= 0 && elapsed >= duration * loops - 1e-4f);
 			float p;
 			if (done)
 				p = loopType == LoopType.Yoyo && loops > 0 && loops % 2 == 0 ? 0 : 1;

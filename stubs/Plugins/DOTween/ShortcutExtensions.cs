@@ -1,14 +1,14 @@
 // Stand-in for DOTween's Transform shortcuts (DG.Tweening.ShortcutExtensions).
-using System;
 using UnityEngine;
 
 namespace DG.Tweening
 {
 	public static class ShortcutExtensions
 	{
+		// The game never snaps to whole units.
 		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping)
 		{
-			return DOTween.To(() => target.localPosition, v => target.localPosition = snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v, endValue, duration).SetTarget(target);
+			return DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration).SetTarget(target);
 		}
 
 		public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)

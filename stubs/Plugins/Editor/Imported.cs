@@ -1,7 +1,22 @@
-// Stand-ins for the Pixelplacement and Psyark.Easylogic add-ons: namespaces the game imports but never uses.
+// Stand-ins for Odin Inspector (Sirenix), Pixelplacement and Psyark.Easylogic: namespaces the game imports but never
+// uses. Code in the global namespace that writes [ReadOnly] gets the game's own global ReadOnlyAttribute, which name
+// lookup finds before imports. A using directive needs the namespace to hold a type.
+namespace Sirenix.OdinInspector
+{
+	internal static class Placeholder
+	{
+	}
+}
+
+namespace Sirenix.Serialization
+{
+	internal static class Placeholder
+	{
+	}
+}
+
 namespace Pixelplacement
 {
-	// A using directive needs the namespace to hold a type.
 	internal static class Placeholder
 	{
 	}
@@ -9,7 +24,6 @@ namespace Pixelplacement
 
 namespace Psyark.Easylogic
 {
-	// A using directive needs the namespace to hold a type.
 	internal static class Placeholder
 	{
 	}

@@ -15,8 +15,8 @@ public static class LeanLoader
 	/// </summary>
 	public static readonly Dictionary<string, string> hosts = ParseHosts(Environment.GetEnvironmentVariable("GAME_HOSTS"));
 
-	/// <summary>How long the frame loop waits at most for an answer before reporting a timeout.</summary>
-	public static TimeSpan timeout = TimeSpan.FromSeconds(10);
+	// How long the frame loop waits at most for an answer before reporting a timeout.
+	static readonly TimeSpan timeout = TimeSpan.FromSeconds(10);
 
 	static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 	static List<Request> fresh = new List<Request>();
@@ -132,9 +132,9 @@ public static class LeanLoader
 					cancel.Cancel();
 					error = "timeout";
 				}
-				else if (!task.IsCompletedSuccessfully)
+				else if (task.IsFaulted)
 				{
-					error = task.Exception != null ? task.Exception.GetBaseException().Message : "cancelled";
+					error = task.Exception.GetBaseException().Message;
 				}
 			}
 			if (error != null)

@@ -10,8 +10,6 @@ namespace DarkTonic.MasterAudio
 
 		public float PlaylistVolume = 1f;
 		public string ActiveClipName;
-		/// <summary>The clip to follow the one playing; clips have no length here, so it stays queued.</summary>
-		public string QueuedClipName;
 
 		float fadeTarget;
 		float fadeSpeed;
@@ -46,7 +44,6 @@ namespace DarkTonic.MasterAudio
 		{
 			Debug.Log("[MasterAudio] " + name + " plays " + clipName);
 			ActiveClipName = clipName;
-			QueuedClipName = null;
 		}
 
 		public void QueuePlaylistClip(string clipName)
@@ -56,8 +53,8 @@ namespace DarkTonic.MasterAudio
 				TriggerPlaylistClip(clipName);
 				return;
 			}
+			// Clips have no length here, so the queued one never comes.
 			Debug.Log("[MasterAudio] " + name + " queues " + clipName + " after " + ActiveClipName);
-			QueuedClipName = clipName;
 		}
 
 		public void FadeToVolume(float targetVolume, float fadeTime)

@@ -6,7 +6,6 @@ namespace PathologicalGames
 {
 	public class SpawnPool : MonoBehaviour
 	{
-		// Registered under this name, or the GameObject's name as it is when left empty.
 		public string poolName = "";
 		public List<PrefabPool> _perPrefabPoolOptions = new List<PrefabPool>();
 		public Dictionary<string, Transform> prefabs = new Dictionary<string, Transform>();
@@ -17,7 +16,6 @@ namespace PathologicalGames
 
 		void Awake()
 		{
-			if (string.IsNullOrEmpty(poolName)) poolName = gameObject.name;
 			PoolManager.Pools[poolName] = this;
 			foreach (PrefabPool p in _perPrefabPoolOptions) Register(p);
 		}

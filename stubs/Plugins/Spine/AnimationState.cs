@@ -26,12 +26,10 @@ namespace Spine
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
 		{
 			while (tracks.Count <= trackIndex) tracks.Add(null);
-			float length;
-			if (data == null || !data.lengths.TryGetValue(animationName, out length))
-				length = data == null ? 1 : data.defaultLength;
-			(float time, string name)[] events = null;
-			if (data != null) data.events.TryGetValue(animationName, out events);
-			TrackEntry entry = new TrackEntry(animationName, length, loop, events);
+			// A clip the data doesn't hold lasts a second, with no events.
+			(float length, (float time, string name)[] events) clip;
+			if (!data.clips.TryGetValue(animationName, out clip)) clip.length = 1;
+			TrackEntry entry = new TrackEntry(animationName, clip.length, loop, clip.events);
 			// The clip being replaced ends while it is still the current one.
 			if (tracks[trackIndex] != null && End != null) End(this, trackIndex);
 			tracks[trackIndex] = entry;

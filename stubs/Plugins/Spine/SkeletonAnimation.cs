@@ -38,7 +38,7 @@ public class SkeletonAnimation : MonoBehaviour
 	public void Reset()
 	{
 		// Every skeleton has its "default" skin; the others must be among the data's skins.
-		if (skeletonDataAsset != null && !string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default" && !skeletonDataAsset.skins.Contains(initialSkinName))
+		if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default" && !skeletonDataAsset.skins.Contains(initialSkinName))
 			Debug.LogError("Skin not found: " + initialSkinName);
 		skeleton = new Skeleton(initialSkinName);
 		state = new Spine.AnimationState(skeletonDataAsset);

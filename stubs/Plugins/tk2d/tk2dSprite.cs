@@ -9,15 +9,6 @@ public class tk2dSpriteDefinition {
 
 public class tk2dSpriteCollectionData {
 	public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
-
-	public int GetSpriteIdByName(string name) {
-		for (int i = 0; i < spriteDefinitions.Length; i++) {
-			if (spriteDefinitions[i].name == name) {
-				return i;
-			}
-		}
-		return -1;
-	}
 }
 
 public class tk2dSpriteCollectionSize {
@@ -43,7 +34,7 @@ public abstract class tk2dBaseSprite : MonoBehaviour {
 	}
 
 	public int GetSpriteIdByName(string name) {
-		return Collection.GetSpriteIdByName(name);
+		return System.Array.FindIndex(Collection.spriteDefinitions, d => d.name == name);
 	}
 
 	public void SetSprite(int newSpriteId) {

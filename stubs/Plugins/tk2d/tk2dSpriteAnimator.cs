@@ -31,7 +31,6 @@ public class tk2dSpriteAnimation {
 
 public class tk2dSpriteAnimator : MonoBehaviour, Anim_Interface {
 	public tk2dSpriteAnimation Library;
-	public int DefaultClipId;
 	public bool playAutomatically;
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
@@ -55,10 +54,8 @@ public class tk2dSpriteAnimator : MonoBehaviour, Anim_Interface {
 	}
 
 	void Awake() {
-		if (Library == null || DefaultClipId >= Library.clips.Length) {
-			return;
-		}
-		currentClip = Library.clips[DefaultClipId];
+		// The library's first clip is the default one.
+		currentClip = Library.clips[0];
 		if (playAutomatically) {
 			Play(currentClip, currentClip.fps);
 		} else {

@@ -21,12 +21,7 @@ public class tk2dUIScrollableArea : MonoBehaviour {
 }
 
 public class tk2dUIProgressBar : MonoBehaviour {
-	float value;
-
-	public float Value {
-		get { return value; }
-		set { this.value = Mathf.Clamp01(value); }
-	}
+	public float Value { get; set; }
 }
 
 public class tk2dUIScrollbar : MonoBehaviour {
