@@ -114,18 +114,7 @@ public static partial class Scene1
 	static void HealthBar()
 	{
 		var go = SceneKit.Go("healthBar", hudScore, 0, -1.5f);
-		var defs = new tk2dSpriteDefinition[11];
-		var frames = new tk2dSpriteAnimationFrame[11];
-		for (int i = 0; i < 11; i++)
-		{
-			defs[i] = new tk2dSpriteDefinition { name = "healthBar_" + i, size = new Vector2(4, 0.5f) };
-			frames[i] = new tk2dSpriteAnimationFrame { spriteId = i };
-		}
-		SceneKit.Add<tk2dSprite>(go, s => s.Collection = new tk2dSpriteCollectionData { spriteDefinitions = defs });
-		var animator = SceneKit.Add<tk2dSpriteAnimator>(go, a => a.Library = new tk2dSpriteAnimation
-		{
-			clips = new[] { new tk2dSpriteAnimationClip { name = "healthBar", frames = frames, fps = 1 } }
-		});
+		var animator = AnimatedSprite(go, "healthBar", 11, new Vector2(4, 0.5f), 1);
 		healthBar = SceneKit.Add<CustomProgressBar>(go, b => b.animator = animator);
 		hero.stats.customBar = healthBar;
 	}

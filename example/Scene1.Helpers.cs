@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static partial class Scene1
 {
-	public static GameObject debris, torch, rock, bossZone, touchGFX;
+	public static GameObject debris, torch, rock, bossZone;
 
 	static partial void Helpers()
 	{
@@ -44,15 +44,15 @@ public static partial class Scene1
 		SceneKit.Add<WhenOutRemover>(bossZone, w => w.maxDistance = 16);
 		SceneKit.Add<Zone_enemySkin>(Area("enemySkinZone", 30), z => z.m_enemySkinType = SkinSetter.Type.Knight_Blue);
 
-		touchGFX = SceneKit.Go("touchGFX", uiRoot);
+		var touchGFX = SceneKit.Go("touchGFX", uiRoot);
 		Sprite(SceneKit.Go("flash", touchGFX), "flash", 20, 12);
 		SceneKit.Add<TouchGFX>(touchGFX);
 	}
 
-	/// <summary>A trigger across the run's height, the hero passing through it.</summary>
-	static GameObject Area(string name, float x)
+	/// <summary>A trigger across the run's height, the hero passing through it; x is along its parent, if any.</summary>
+	static GameObject Area(string name, float x, GameObject parent = null)
 	{
-		var go = SceneKit.Go(name, (Transform)null, x, 3);
+		var go = SceneKit.Go(name, parent, x, 3);
 		SceneKit.Add<BoxCollider2D>(go, c => { c.isTrigger = true; c.size = new Vector2(1, 6); });
 		return go;
 	}

@@ -2,7 +2,6 @@ using UnityEngine;
 
 public static partial class Scene1
 {
-	public static PromoCom promoCom;
 	public static ScrollPromoController promoList;
 
 	/// <summary>The promo screen: the list of promos from the server, its offline panel and the order-time swappers.</summary>
@@ -39,7 +38,7 @@ public static partial class Scene1
 			c.loadingMsg = loading;
 		});
 		ui.promoScrollerController = promoList;
-		promoCom = SceneKit.Add<PromoCom>(SceneKit.Go("PromoCom"), p => p.scrollCtrl = promoList);
+		SceneKit.Add<PromoCom>(SceneKit.Go("PromoCom"), p => p.scrollCtrl = promoList);
 
 		// One swapper a value of the order time: order online (1) or find a store (0); the fader flashes when it is known.
 		PromoSwapperOf(screen, 1, "promoOrderBt", "ORDER NOW");

@@ -157,9 +157,7 @@ public static partial class Scene1
 		var to1 = Tile("Midground_Transition", "env2_MidgroundTransition_To1", 8, true);
 		foreach (var t in new[] { to2, to1 })
 		{
-			var zone = SceneKit.Go("GroundSwapZone", t, 4, 3);
-			SceneKit.Add<BoxCollider2D>(zone, c => { c.isTrigger = true; c.size = new Vector2(1, 6); });
-			SceneKit.Add<GroundSwapZone>(zone);
+			SceneKit.Add<GroundSwapZone>(Area("GroundSwapZone", 4, t));
 		}
 		Pool("Midground_Transition", to2, to1);
 

@@ -5,7 +5,6 @@ using A = tk2dBaseSprite.Anchor;
 /// <summary>Scene 1's launch and menus: layout and letterbox, black fader, analytics, music, menu items.</summary>
 public static partial class Scene1
 {
-	public static LayoutManager layout;
 	public static tk2dSprite blackFader;
 	public static PlaylistController music;
 	/// <summary>The HUD's score corner (LayoutManager.hud_score); the score HUD goes under it.</summary>
@@ -25,7 +24,7 @@ public static partial class Scene1
 			f.camRationRef = refCam;
 			f.cameraList = new[] { gameCam.GetComponent<tk2dCamera>(), bloodCam.GetComponent<tk2dCamera>(), uiCam.GetComponent<tk2dCamera>() };
 		});
-		layout = SceneKit.Add<LayoutManager>(layoutGo, l =>
+		SceneKit.Add<LayoutManager>(layoutGo, l =>
 		{
 			l.camRefRatio = refCam;
 			l.cam = gameCam.GetComponent<tk2dCamera>();

@@ -97,6 +97,23 @@ public static partial class Scene1
 		});
 	}
 
+	/// <summary>A placeholder tk2d sprite played by one animator clip of n frames, named clip_0 to clip_(n-1).</summary>
+	public static tk2dSpriteAnimator AnimatedSprite(GameObject go, string clip, int n, Vector2 size, float fps)
+	{
+		var defs = new tk2dSpriteDefinition[n];
+		var frames = new tk2dSpriteAnimationFrame[n];
+		for (int i = 0; i < n; i++)
+		{
+			defs[i] = new tk2dSpriteDefinition { name = clip + "_" + i, size = size };
+			frames[i] = new tk2dSpriteAnimationFrame { spriteId = i };
+		}
+		SceneKit.Add<tk2dSprite>(go, s => s.Collection = new tk2dSpriteCollectionData { spriteDefinitions = defs });
+		return SceneKit.Add<tk2dSpriteAnimator>(go, a => a.Library = new tk2dSpriteAnimation
+		{
+			clips = new[] { new tk2dSpriteAnimationClip { name = clip, frames = frames, fps = fps } }
+		});
+	}
+
 	public static tk2dTextMesh Text(GameObject parent, string name, string text = "")
 	{
 		return SceneKit.Add<tk2dTextMesh>(SceneKit.Go(name, parent), t => t.text = text);

@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public static class Scene2
 {
-	public static GameObject hero, skeleton, tester, rotateMe, items, panel;
+	public static GameObject hero, skeleton, tester, rotateMe, items;
 
 	public static void Build()
 	{
@@ -28,7 +28,9 @@ public static class Scene2
 			.Clip("hero_block", 0.6f).Clip("hero_air_attack", 0.45f).Clip("hero_die", 1.2f).Clip("hero_fall", 0.4f)
 			.Clip("hero_idle", 1).Clip("hero_jump", 0.4f).Clip("hero_roll_2", 0.5f);
 		hero = Character("Hero", -4, heroClips);
-		SceneKit.Add<HeroCharacterManager>(hero, m => { m.Axe = Weapon(hero, "Axe", true); m.Sword = Weapon(hero, "Sword", false); });
+		var heroAxe = Weapon(hero, "Axe", true);
+		var heroSword = Weapon(hero, "Sword", false);
+		SceneKit.Add<HeroCharacterManager>(hero, m => { m.Axe = heroAxe; m.Sword = heroSword; });
 
 		var skeletonClips = new SkeletonDataAsset().Clip("run", 0.6f).Clip("idle", 1).Clip("attack", 0.6f, (0.2f, "hit_start"), (0.4f, "hit_end"))
 			.Clip("block", 0.5f).Clip("hurt", 0.3f).Clip("post_block", 0.3f).Clip("post_attack", 0.3f).Clip("pre_block", 0.3f)
@@ -41,7 +43,9 @@ public static class Scene2
 
 		tester = Character("TestCharacter", 4, new SkeletonDataAsset().Clip("run_01", 0.8f, (0.4f, "EventTest")).Clip("idle_01", 1));
 		SceneKit.Add<TestCharacterManager>(tester);
-		SceneKit.Add<CharacterManager>(SceneKit.Go("CharacterManager"), c => { c.Hero = tester; c.Axe = Weapon(tester, "Axe", true); c.Sword = Weapon(tester, "Sword", false); });
+		var testerAxe = Weapon(tester, "Axe", true);
+		var testerSword = Weapon(tester, "Sword", false);
+		SceneKit.Add<CharacterManager>(SceneKit.Go("CharacterManager"), c => { c.Hero = tester; c.Axe = testerAxe; c.Sword = testerSword; });
 
 		items = SceneKit.Go("ItemBrowse", (Transform)null, 0, -3);
 		var list = new GameObject[3];
@@ -65,7 +69,7 @@ public static class Scene2
 		SceneKit.Add<FadeUpdateGroup>(fader.gameObject, f => f.fadeGroup = new[] { caption.gameObject });
 
 		// A panel whose group fades out when the burst's particles have died.
-		panel = Scene1.Sprite(SceneKit.Go("Panel", (Transform)null, 0, -5), "panel", 6, 2).gameObject;
+		var panel = Scene1.Sprite(SceneKit.Go("Panel", (Transform)null, 0, -5), "panel", 6, 2).gameObject;
 		var title = Scene1.Text(panel, "title", "PANEL");
 		var icon = Scene1.Sprite(SceneKit.Go("icon", panel, 2, 0), "icon", 1, 1).gameObject;
 		var group = SceneKit.Add<GroupFader>(panel, g => g.gameObjectList = new[] { title.gameObject, icon });
@@ -73,8 +77,8 @@ public static class Scene2
 		SceneKit.Add<ParticleSystem>(burst, p => { p.loop = false; p.duration = 1; });
 		SceneKit.Add<ShurikenEvent>(burst).OnFXComplete.AddListener(() => group.Fade(0, 1));
 
-		Watch(shown, quality, rotateMe, hero, hero.transform.Find("Axe").gameObject, hero.transform.Find("Sword").gameObject, skeleton, tester,
-			tester.transform.Find("Axe").gameObject, tester.transform.Find("Sword").gameObject, list[0], list[1], list[2], caption.gameObject, title.gameObject, icon);
+		Watch(shown, quality, rotateMe, hero, heroAxe, heroSword, skeleton, tester,
+			testerAxe, testerSword, list[0], list[1], list[2], caption.gameObject, title.gameObject, icon);
 	}
 
 	public static void BuildTimeStopped()
@@ -85,20 +89,9 @@ public static class Scene2
 
 		// A sprite animated on real time, so it goes on while time is stopped.
 		var spin = SceneKit.Go("spinner", (Transform)null, 0, 2);
-		var defs = new tk2dSpriteDefinition[4];
-		var frames = new tk2dSpriteAnimationFrame[4];
-		for (int i = 0; i < 4; i++)
-		{
-			defs[i] = new tk2dSpriteDefinition { name = "spin_" + i, size = new Vector2(1, 1) };
-			frames[i] = new tk2dSpriteAnimationFrame { spriteId = i };
-		}
-		SceneKit.Add<tk2dSprite>(spin, s => s.Collection = new tk2dSpriteCollectionData { spriteDefinitions = defs });
-		SceneKit.Add<tk2dSpriteAnimator>(spin, a =>
-		{
-			a.Library = new tk2dSpriteAnimation { clips = new[] { new tk2dSpriteAnimationClip { name = "spin", frames = frames, fps = 5 } } };
-			a.playAutomatically = true;
-			a.enabled = false;
-		});
+		var animator = Scene1.AnimatedSprite(spin, "spin", 4, new Vector2(1, 1), 5);
+		animator.playAutomatically = true;
+		animator.enabled = false;
 		SceneKit.Add<IndependentTimeScaleTK2DAnimator>(spin, a => a.fps = 5);
 		Watch(shown, spin);
 	}
@@ -165,7 +158,7 @@ public class Readout : MonoBehaviour
 		}
 	}
 
-	public static string Show(GameObject go)
+	static string Show(GameObject go)
 	{
 		if (!go.activeInHierarchy) return "off";
 		var renderer = go.GetComponent<Renderer>();

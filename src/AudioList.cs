@@ -6,7 +6,7 @@ using DarkTonic.MasterAudio;
 /// </summary>
 public static class AudioList {
 
-	public const string musicGamePlay = "Souls_music_Gameplay-01";
+	const string musicGamePlay = "Souls_music_Gameplay-01";
 
 	// Fires and rain now in the scene, kept by their own scripts.
 	public static int fireNum;
