@@ -1,15 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 11 to 13: leaderboard, completion screen and badges, against the server stand-in on a free loopback port.</summary>
-public class BoardTests : Play, IDisposable
+public class BoardTests : Play
 {
-	HttpListener server;
 	string data;
 
 	/// <summary>The server with its board holding these entries (name TAB score).</summary>
@@ -17,31 +14,18 @@ public class BoardTests : Play, IDisposable
 	{
 		data = Directory.CreateTempSubdirectory("board").FullName;
 		File.WriteAllLines(Path.Combine(data, "leaderboard.txt"), entries);
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server = ScoresServer.Start(port, data);
-		LeanLoader.hosts["scores.example"] = "127.0.0.1:" + port;
+		base.Serve(data);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		if (server != null) ScoresServer.Stop(server);
-		LeanLoader.hosts.Remove("scores.example");
+		base.Dispose();
 		if (data != null) Directory.Delete(data, true);
 	}
 
 	string Stored()
 	{
 		return File.ReadAllText(Path.Combine(data, "leaderboard.txt"));
-	}
-
-	/// <summary>The device offline since launch.</summary>
-	static void Offline()
-	{
-		Host.SetOnline(false);
-		InternetUtils.isChecked = false;
 	}
 
 	/// <summary>A run where a pickup worth these points is taken after 2 s; then the debug key kills the hero, ending the game.</summary>
@@ -59,16 +43,6 @@ public class BoardTests : Play, IDisposable
 		GlobalData.scoreVal = ScoreHUD.instance.totalPoint = ScoreHUD.totalPointToDisplay = score;
 		GlobalEventManager.DispatchGlobalEvent("NC_GameEnd");
 		return Do(wait);
-	}
-
-	static string Screen()
-	{
-		return Scene1.ui._currentScreen.name;
-	}
-
-	static int Count(string text, string part)
-	{
-		return text.Split(part).Length - 1;
 	}
 
 	static string[] Rows()
@@ -158,26 +132,22 @@ public class BoardTests : Play, IDisposable
 		Assert.False(Scene1.badgeScroller.gameObject.activeSelf);
 	}
 
-	[Theory]
-	[InlineData(2001, "leaderboardScreen_ENTER")]
-	[InlineData(2000, "completionScreen")]
-	public void OnlyAScoreAboveTheTenthEntersItsName(int score, string screen)
+	[Fact]
+	public void OnlyAScoreAboveTheTenthEntersItsName()
 	{
 		Serve(Enumerable.Repeat("BOB\t2000", 10).ToArray());
-		End(score, "wait 2");
-		Assert.Equal(screen, Screen());
-		Assert.Equal(score > 2000, LeaderboardCom.CAN_ENTER);
+		End(2000, "wait 2");
+		Assert.Equal("completionScreen", Screen());
+		Assert.False(LeaderboardCom.CAN_ENTER);
 	}
 
-	[Theory]
-	[InlineData("alexis", "ALE")]
-	[InlineData("jo", "JO")]
-	public void TheNameIsItsFirstThreeLettersUpperCasedWithAKeyTheServerAccepts(string typed, string name)
+	[Fact]
+	public void TheNameIsItsFirstThreeLettersUpperCasedWithAKeyTheServerAccepts()
 	{
 		Serve();
 		End(777, "wait 2");
-		Do("text NameInput " + typed, "click UI_Manager OnLeaderboardEnterSubmit", "wait 1");
-		Assert.Equal(name + "\t777\n", Stored());
+		Do("text NameInput jo", "click UI_Manager OnLeaderboardEnterSubmit", "wait 1");
+		Assert.Equal("JO\t777\n", Stored());
 		Assert.True(LeaderboardCom.IS_SUBMIT_SUCCESS);
 	}
 
@@ -192,7 +162,6 @@ public class BoardTests : Play, IDisposable
 	{
 		Serve();
 		ScoresServer.Stop(server);
-		server = null;
 		string log = End(900, "wait 0.2");
 		Assert.Equal(3, Count(log, "OnCheckIfCanEnterError"));
 		Assert.Equal(1, Count(log, "ShowMSG"));

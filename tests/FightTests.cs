@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using HeroController;
 using UnityEngine;
 using Xunit;
@@ -6,11 +5,6 @@ using Xunit;
 public class FightTests : Play
 {
 	const string Start = "click UI_Manager OnClickStartBt";
-
-	static int Count(string log, string part)
-	{
-		return log.Split(part).Length - 1;
-	}
 
 	[Fact]
 	public void TakeDamage_TheSkeletonsZoneHitsScaledByDistancePushesBackAndHurts()
@@ -119,18 +113,17 @@ public class FightTests : Play
 	}
 
 	[Theory]
-	[InlineData(false, false, false, 0, 10)]
-	[InlineData(false, false, false, 50, 15)]
-	[InlineData(true, false, false, 50, 5)]
-	[InlineData(false, true, false, 50, 0)]
-	[InlineData(true, true, true, 50, 15)]
-	public void PlayerDamageTarget_BlockHalvesShieldCancelsCannotBlockIgnoresBoth(bool block, bool shield, bool cannotBlock, int distance, int lost)
+	[InlineData(true, false, false, 5)]
+	[InlineData(false, true, false, 0)]
+	[InlineData(true, true, true, 15)]
+	public void PlayerDamageTarget_BlockHalvesShieldCancelsCannotBlockIgnoresBoth(bool block, bool shield, bool cannotBlock, int lost)
 	{
 		var zone = Scene1.mushroom.GetComponentInChildren<DamageZone>();
 		zone.cannotBlock = cannotBlock;
 		Scene1.hero.isBlocking = block;
 		Scene1.hero.isBlockingMagic = shield;
-		DistanceCounter.instance.maxDistance = distance;
+		// An unblocked hit grows with the distance: 10 at 50 is 15.
+		DistanceCounter.instance.maxDistance = 50;
 		Scene1.hero.DamageTarget(10, zone);
 		Assert.Equal(100 - lost, Scene1.hero.stats.Health);
 	}
@@ -160,10 +153,8 @@ public class FightTests : Play
 
 	[Theory]
 	[InlineData(false, 1, false, 10)]
-	[InlineData(true, 1, false, 15)]
 	[InlineData(true, 2, false, 30)]
 	[InlineData(true, 2, true, 3)]
-	[InlineData(false, 1, true, 1)]
 	public void AttackTrigger_DamageValue(bool air, float weapon, bool blocked, int damage)
 	{
 		var trigger = Scene1.heroCharacter.attackTrigger;

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -6,16 +5,6 @@ using Xunit;
 /// <summary>Jobs 1, 15, 16, 17: launch, pause and menus, share, stored preferences; and the rules under them.</summary>
 public class LaunchTests : Play
 {
-	static int Count(string text, string part)
-	{
-		return Regex.Matches(text, Regex.Escape(part)).Count;
-	}
-
-	static string Screen()
-	{
-		return Scene1.ui._currentScreen.name;
-	}
-
 	[Theory]
 	[InlineData(1024, 768, true, 0.9f, 0f, 0.0828f, 1f, 0.8344f)]
 	[InlineData(2400, 1080, false, 1f, 0.1f, 0f, 0.8f, 1f)]
@@ -57,10 +46,10 @@ public class LaunchTests : Play
 	public void MenusOpenTheirSubmenusAndLinksAndPauseStopsTheGameAndFadesTheMusic()
 	{
 		var ui = Scene1.ui;
-		string log = Do("wait 1", "click UI_Manager ControlCenterBtClick", "wait 1", "click UI_Manager OnClickLegalBt");
+		Do("wait 1", "click UI_Manager ControlCenterBtClick", "wait 1", "click UI_Manager OnClickLegalBt");
 		Assert.Equal("controlCenter", Screen());
 		Assert.True(ui.Control_legalMenu.activeSelf && !ui.Control_mainMenu.activeSelf && !ui.Control_audioMenu.activeSelf);
-		log = Do("click UI_Manager OnClickLegal_PrivacyPolicy_Bt", "click UI_Manager OnClickAudioBt", "click UI_Manager OnClickSupportBt", "click UI_Manager StoreLocationBtClick");
+		string log = Do("click UI_Manager OnClickLegal_PrivacyPolicy_Bt", "click UI_Manager OnClickAudioBt", "click UI_Manager OnClickSupportBt", "click UI_Manager StoreLocationBtClick");
 		Assert.True(ui.Control_audioMenu.activeSelf && !ui.Control_legalMenu.activeSelf);
 		Assert.Contains("outboundClick_Legal {btName=PrivacyPolicy, url=http://www.publisher.example/company/privacy.html}", log);
 		Assert.Contains("Application.OpenURL: http://www.publisher.example/company/support.html", log);
@@ -69,7 +58,7 @@ public class LaunchTests : Play
 
 		Do("click UI_Manager OnBackBtClick", "wait 1", "click UI_Manager OnClickStartBt", "wait 1");
 		Assert.Equal(1, Time.timeScale);
-		log = Do("click UI_Manager PauseGame", "wait 1");
+		Do("click UI_Manager PauseGame", "wait 1");
 		Assert.Equal("pauseScreen", Screen());
 		Assert.True(ui.pauseScreen.gameObject.activeSelf && !ui.pauseBt.gameObject.activeSelf);
 		Assert.Equal(0, Time.timeScale);

@@ -1,44 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Job 14, the promo screen, against the server stand-in on a free loopback port.</summary>
-public class PromoTests : Play, IDisposable
+public class PromoTests : Play
 {
-	HttpListener server;
-	string hostWas;
-
-	void Serve(string dataDir)
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server = ScoresServer.Start(port, dataDir);
-		LeanLoader.hosts.TryGetValue("scores.example", out hostWas);
-		LeanLoader.hosts["scores.example"] = "127.0.0.1:" + port;
-	}
-
-	public void Dispose()
-	{
-		if (server == null) return;
-		ScoresServer.Stop(server);
-		if (hostWas == null) LeanLoader.hosts.Remove("scores.example"); else LeanLoader.hosts["scores.example"] = hostWas;
-	}
-
 	static string Data([CallerFilePath] string here = "")
 	{
 		return Path.Combine(Path.GetDirectoryName(here), "..", "stubs", "ScoresServer", "data");
-	}
-
-	static int Count(string text, string part)
-	{
-		return text.Split(part).Length - 1;
 	}
 
 	static PromoScrollItem[] Rows()
@@ -86,8 +58,7 @@ public class PromoTests : Play, IDisposable
 	[Fact]
 	public void OfflineShowsTheOtherPanelAndTheDefaultOrderMessageAfter5s()
 	{
-		Host.SetOnline(false);
-		InternetUtils.isChecked = false;
+		Offline();
 		string output = Do("wait 1", "click UI_Manager MelrifenScreenBtClick", "wait 4.5");
 		Assert.DoesNotContain("[LeanLoader]", output);
 		Assert.True(Scene1.promoList.altLeaderBoard.activeInHierarchy);

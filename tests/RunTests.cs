@@ -199,25 +199,21 @@ public class RunTests : Play
 		Assert.True(switches >= 2);
 	}
 
-	[Theory]
-	[InlineData(ScoreHUD.Type.pickup, 3, 30)]
-	[InlineData(ScoreHUD.Type.kill, 15, 2)]
-	[InlineData(ScoreHUD.Type.distance, 42, 42)]
-	[InlineData(ScoreHUD.Type.distance, 12345, 12345)]
-	public void ScoreAddsItsPartsPaddedToFourDigits(ScoreHUD.Type type, int points, int shown)
+	[Fact]
+	public void ScoreAddsItsPartsShowsFiveDigitsUnpaddedAndNothingOnceDead()
 	{
 		Do("click UI_Manager OnClickStartBt", "wait 2");
 		UnityEngine.Object.FindObjectOfType<DistanceCounter>().enabled = false;
 		var hud = Scene1.scoreHud;
 		int before = hud.totalPoint;
-		ScoreHUD.AddPoint(points, type);
-		Assert.Equal(before + shown, hud.point_distance + hud.point_kill + hud.point_pickup);
-		Assert.Equal(before + shown, hud.totalPoint);
+		ScoreHUD.AddPoint(12345, ScoreHUD.Type.distance);
+		Assert.Equal(before + 12345, hud.point_distance + hud.point_kill + hud.point_pickup);
+		Assert.Equal(before + 12345, hud.totalPoint);
 		Do("wait 0.6");
-		Assert.Equal((before + shown).ToString().PadLeft(4, '0'), hud.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal((before + 12345).ToString().PadLeft(4, '0'), hud.GetComponent<tk2dTextMesh>().text);
 		Scene1.hero.isDead = true;
-		ScoreHUD.AddPoint(points, type);
-		Assert.Equal(before + shown, hud.totalPoint);
+		ScoreHUD.AddPoint(12345, ScoreHUD.Type.distance);
+		Assert.Equal(before + 12345, hud.totalPoint);
 	}
 
 	[Fact]

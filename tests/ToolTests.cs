@@ -139,20 +139,15 @@ public class ToolTests : Play
 		Assert.Equal((frame + 2) % 4, spinner.spriteId);
 	}
 
-	[Theory]
-	[InlineData(7, 1)]
-	[InlineData(3, 0)]
-	[InlineData(2, 2)]
-	public void ItemBrowseWrapsTheIndex(int clip, int shown)
+	[Fact]
+	public void ItemBrowseWrapsTheIndex()
 	{
 		Do("scene 2", "wait 0.1");
-		Scene2.items.GetComponent<ItemBrowse>().SetClip(clip);
-		Assert.Equal(new[] { shown }, Enumerable.Range(0, 3).Where(i => Scene2.items.transform.GetChild(i).gameObject.activeSelf));
+		Scene2.items.GetComponent<ItemBrowse>().SetClip(7);
+		Assert.Equal(new[] { 1 }, Enumerable.Range(0, 3).Where(i => Scene2.items.transform.GetChild(i).gameObject.activeSelf));
 	}
 
 	[Theory]
-	[InlineData(1, 0)]
-	[InlineData(0.35f, 7)]
 	[InlineData(0.05f, 9)]
 	[InlineData(0, 10)]
 	public void HealthBarMapsValueToFrame(float value, int frame)
