@@ -134,8 +134,10 @@ public static partial class Scene1
 		Sprite(fire, "fireBall", 1, 1);
 		SceneKit.Add<ParticleSystem>(fire);
 		SceneKit.Add<fireBall_Magic>(fire, f => f.burnPostFX = burn);
+		SceneKit.Add<FxShown>(fire);
 		fire.SetActive(false);
 		var blue = Sprite(SceneKit.Go("magicFX_blue", hero.gameObject), "shield", 2, 2.4f).gameObject;
+		SceneKit.Add<FxShown>(blue);
 		blue.SetActive(false);
 		var yellow = Fx("magicFX_yellow", hero.gameObject, 1);
 		SceneKit.Add<ShurikenEvent>(yellow).OnFXComplete.AddListener(() => yellow.SetActive(false));

@@ -151,6 +151,15 @@ public class FightTests : Play
 		Assert.Equal(dead, Scene1.hero.isDead);
 	}
 
+	[Fact]
+	public void LivingThing_TheHeroRolledBackOffTheGroundFallsPastTheBoundaryAndDies()
+	{
+		// Past the first tile's left edge; below -5 its body turns kinematic and keeps falling.
+		Do(Start, "wait 2.3", "swipe Left", "wait 0.6", "swipe Left", "wait 1.7");
+		Assert.True(Scene1.hero.transform.position.y < -10);
+		Assert.True(Scene1.hero.isDead);
+	}
+
 	[Theory]
 	[InlineData(false, 1, false, 10)]
 	[InlineData(true, 2, false, 30)]
