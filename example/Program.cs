@@ -10,12 +10,18 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
-		Start();
+		bool launched = false;
 		string line;
 		while ((line = input.ReadLine()) != null)
 		{
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
+			// The game launches at the first command past the device's network, which it launches with.
+			if (!launched && !line.StartsWith("online "))
+			{
+				Start(Application.internetReachability != NetworkReachability.NotReachable);
+				launched = true;
+			}
 			Console.WriteLine("> " + line);
 			try { Run(line); }
 			catch (Exception e) { Console.WriteLine("error: " + e.Message); }
@@ -24,9 +30,10 @@ public static class Program
 	}
 
 	/// <summary>Resets the engine, registers the scenes and loads the game as the engine does at launch.</summary>
-	public static void Start()
+	public static void Start(bool online = true)
 	{
 		Host.Reset();
+		Host.SetOnline(online);
 		Launch.FreshStatics();
 		Scenes.Register();
 		Host.Seed(1);

@@ -202,6 +202,7 @@ public class BoardTests : Play
 		Assert.Equal("leaderboardScreen", Screen());
 		Assert.True(Scene1.ui.loaderBoardScrollerController.altLeaderBoard.activeInHierarchy);
 		Assert.False(Scene1.ui.loaderBoardScrollerController.gameObject.activeSelf);
+		Assert.False(Scene1.ui.loaderBoardScrollerController.loadingMsg.activeInHierarchy);
 	}
 
 	[Theory]
@@ -209,8 +210,8 @@ public class BoardTests : Play
 	[InlineData(5000, 3000, "5000")]
 	public void WithoutANewBestTheBestOfAtLeast500SlidesIn(int best, int score, string shown)
 	{
-		AppManager.SetPlayerPref_int("scoreBestVal", best);
 		Offline();
+		AppManager.SetPlayerPref_int("scoreBestVal", best);
 		End(score, "wait 8");
 		var s = Scene1.completionScore;
 		Assert.Equal(shown, s.scoreBestText.text);

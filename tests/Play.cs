@@ -36,11 +36,10 @@ public abstract class Play : IDisposable
 		LeanLoader.hosts["scores.example"] = "127.0.0.1:" + port;
 	}
 
-	/// <summary>The device offline since launch: the check the scene made is made again.</summary>
+	/// <summary>The device offline since launch: the game launches again with no network.</summary>
 	protected static void Offline()
 	{
-		Host.SetOnline(false);
-		InternetUtils.isChecked = false;
+		Program.Start(false);
 	}
 
 	/// <summary>Runs the commands as the example reads them and returns what was printed.</summary>
