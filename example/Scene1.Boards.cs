@@ -23,7 +23,9 @@ public static partial class Scene1
 		var enter = ui.leaderboardScreen_ENTER.gameObject;
 		TextAt(enter, "enterTitle", "NEW HIGH SCORE! ENTER YOUR NAME", 0, 3);
 		ui.submitInputhName = TextAt(enter, "NameInput", "", 0, 1);
-		Button(enter, "submitBt").transform.localPosition = new Vector3(0, -2, 0);
+		var submit = Button(enter, "submitBt");
+		submit.transform.localPosition = new Vector3(0, -2, 0);
+		SceneKit.Add<SkipOrEnter>(Text(submit, "skipOrEnter", "ENTER").gameObject);
 
 		// The list of ten, its footer, the offline board and the loading message.
 		var board = ui.leaderboardScreen.gameObject;

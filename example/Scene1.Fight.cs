@@ -128,7 +128,7 @@ public static partial class Scene1
 		var cam = gameCam.gameObject;
 		SceneKit.Add<Technicolor>(cam, t => t.enabled = false);
 		SceneKit.Add<TechnicolorManager>(cam);
-		var burn = SceneKit.Add<BurnPostFX>(cam, b => b.fx = SceneKit.Add<WhiteBalance>(cam));
+		var burn = SceneKit.Add<BurnPostFX>(cam, b => b.fx = SceneKit.Add<WhiteBalance>(cam, w => w.enabled = false));
 
 		var fire = SceneKit.Go("fireBall", hero.gameObject);
 		Sprite(fire, "fireBall", 1, 1);

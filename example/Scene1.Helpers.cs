@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Scene 1's small helpers: the sky scrolling on real time, the black ground under the view, the
-/// axe's glint kept unmirrored, props removed or put out behind the hero, a rock put back on restart,
-/// a random decoration on a ground tile, the zoom, boss music and enemy skin zones, the touch flash.
+/// Scene 1's small helpers: the sky scrolling on real time, the mist drifting over the ground, the
+/// black ground under the view, the axe's glint kept unmirrored, props removed or put out behind the
+/// hero, a rock put back on restart, a random decoration on a ground tile, the zoom, boss music and
+/// enemy skin zones, the touch flash.
 /// </summary>
 public static partial class Scene1
 {
@@ -15,6 +16,7 @@ public static partial class Scene1
 		var sky = SceneKit.Go("skyScroll", cam, 0, 3);
 		SceneKit.Add<Renderer>(sky);
 		SceneKit.Add<TextureScroller>(sky);
+		SceneKit.Add<MoveX_ground>(Sprite(SceneKit.Go("mistGround", cam, 0, -2), "mistGround", 40, 1).gameObject);
 		SceneKit.Add<blackGroundBG>(Sprite(SceneKit.Go("blackGround", cam, 0, -6), "blackGround", 40, 4).gameObject);
 		SceneKit.Add<ScalePositive>(Sprite(SceneKit.Go("axeGlint", heroSpine.Axe, 0.3f, 0.3f), "glint", 0.3f, 0.3f).gameObject);
 
@@ -45,8 +47,9 @@ public static partial class Scene1
 		SceneKit.Add<Zone_enemySkin>(Area("enemySkinZone", 30), z => z.m_enemySkinType = SkinSetter.Type.Knight_Blue);
 
 		var touchGFX = SceneKit.Go("touchGFX", uiRoot);
-		Sprite(SceneKit.Go("flash", touchGFX), "flash", 20, 12);
-		SceneKit.Add<TouchGFX>(touchGFX);
+		var flash = Sprite(SceneKit.Go("flash", touchGFX), "flash", 20, 12).gameObject;
+		SceneKit.Add<Readout>(touchGFX, r => r.watched = new[] { flash });
+		hero.GetComponent<TouchInput>().touchGFX = SceneKit.Add<TouchGFX>(touchGFX);
 	}
 
 	/// <summary>A trigger across the run's height, the hero passing through it; x is along its parent, if any.</summary>

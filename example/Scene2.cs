@@ -141,7 +141,7 @@ public static class Scene2
 	}
 }
 
-/// <summary>What the tools scenes show, printed when it changes: texts, clips and skins, sprites, and what is hidden or off.</summary>
+/// <summary>What the tools scenes and the touch flash show, printed when it changes: texts, clips and skins, sprites, and what is hidden or off.</summary>
 public class Readout : MonoBehaviour
 {
 	public GameObject[] watched;

@@ -295,7 +295,7 @@ public class LeaderboardCom : MonoBehaviour
 	public System.Xml.XmlDocument xmlDoc { get { return _xmlDoc; } }
 
 	public bool IsXMLLoadAllow = true;
-	float MaxXML_load;
+	float MaxXML_load = 1;
 
 
 	public void LoadXML(System.Action p_callBack = null)
@@ -354,8 +354,7 @@ public class LeaderboardCom : MonoBehaviour
     }
 
 	/// <summary>
-	/// The wait is 1 / MaxXML_load seconds. MaxXML_load is never assigned here, so it stays 0 and
-	/// the float division gives infinity.
+	/// The wait is 1 / MaxXML_load seconds: at most MaxXML_load downloads a second.
 	/// </summary>
 	IEnumerator Set_IsXMLLoadAllow()
 	{

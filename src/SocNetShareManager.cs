@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -26,26 +27,28 @@ public class SocNetShareManager : MonoBehaviour {
 	}
 
 	public void ShareImg() {
-		Share(ScreenRect(), message);
+		StartCoroutine(Share(ScreenRect(), message));
 	}
 
 	public void ShareImgOnPause() {
-		Share(ScreenRect(), message);
+		StartCoroutine(Share(ScreenRect(), message));
 	}
 
 	public void ShareImgBadge() {
-		Share(ScreenRect(), badgeMessage + ShareBadgeBt.badgeToShareName);
+		StartCoroutine(Share(ScreenRect(), badgeMessage + ShareBadgeBt.badgeToShareName));
 	}
 
 	public void ShareImg2(Rect rect) {
-		Share(rect, message);
+		StartCoroutine(Share(rect, message));
 	}
 
 	static Rect ScreenRect() {
 		return new Rect(0, 0, Screen.width, Screen.height);
 	}
 
-	static void Share(Rect rect, string p_message) {
+	// The screen can be read only once the frame is drawn.
+	IEnumerator Share(Rect rect, string p_message) {
+		yield return new WaitForEndOfFrame();
 		Texture2D tex = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
 		tex.ReadPixels(rect, 0, 0);
 		tex.Apply();

@@ -60,8 +60,10 @@ public class BoardTests : Play
 	public void AQualifyingScoreEntersItsNameAndTheBoardListsIt()
 	{
 		Serve();
+		Do("wait 1", "click UI_Manager ShowLeaderboard", "wait 2", "click UI_Manager OnBackBtClick", "wait 1");
 		Die(123, "wait 4");
 		Assert.Equal("leaderboardScreen_ENTER", Screen());
+		Assert.Null(ZoomFactorManager.instance.tween);
 		string score = GlobalData.scoreVal.ToString();
 		string submit = Do("text NameInput alexis", "click UI_Manager OnLeaderboardEnterSubmit", "wait 1", "click UI_Manager OnLeaderboardEnterSubmit", "wait 1");
 		Assert.Equal(1, Count(submit, "p_response : success"));
@@ -119,7 +121,7 @@ public class BoardTests : Play
 		Assert.Equal(0, rows[1].badgeBox1.transform.localPosition.x);
 		Assert.False(Scene1.badgeScroller.altContent.activeSelf);
 
-		string share = Do("click shareBadgeBt ShareBadge");
+		string share = Do("click shareBadgeBt ShareBadge", "wait 0.1");
 		Assert.Contains("share {shareType=Badge, shareVal=badge_Boss_Gold}", share);
 		Assert.Contains("New badge: badge_Boss_Gold", share);
 	}
@@ -130,6 +132,32 @@ public class BoardTests : Play
 		Do("wait 1", "click UI_Manager BadgeBtClick", "wait 1");
 		Assert.True(Scene1.badgeScroller.altContent.activeInHierarchy);
 		Assert.False(Scene1.badgeScroller.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void WithThePrefsFileTheBestAndBadgesSurviveARelaunchUntilClearPlayerPrefs()
+	{
+		string dir = Directory.CreateTempSubdirectory("prefs").FullName;
+		Environment.SetEnvironmentVariable("GAME_PREFS_FILE", Path.Combine(dir, "prefs.json"));
+		try
+		{
+			Offline();
+			End(34, "wait 5");
+			AppManager.SetPlayerPref_int("badge_Boss_Gold", 1);
+			Offline();
+			Assert.Equal(34, GlobalData.scoreBestVal);
+			Do("wait 1", "click UI_Manager BadgeBtClick", "wait 1");
+			Assert.Equal("badge_Boss_Gold", BadgeRows()[0].badgeBox1.gfx.CurrentSprite.name);
+
+			Do("option ClearPlayerPrefs");
+			Offline();
+			Assert.Equal(0, GlobalData.scoreBestVal);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_PREFS_FILE", null);
+			Directory.Delete(dir, true);
+		}
 	}
 
 	[Fact]

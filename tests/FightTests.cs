@@ -69,11 +69,14 @@ public class FightTests : Play
 	[Fact]
 	public void Spells_FireBlueYellowAndARefusedBusyOne()
 	{
-		string log = Do(Start, "wait 1", "click magicBt_fire OnTouchUp", "click magicBt_fire OnTouchUp", "wait 1");
+		var burn = Scene1.gameCam.GetComponent<Colorful.WhiteBalance>();
+		Do(Start, "wait 1");
+		Assert.False(burn.enabled);
+		string log = Do("click magicBt_fire OnTouchUp", "click magicBt_fire OnTouchUp", "wait 1");
 		Assert.Equal(1, Count(log, "Souls_sfx_fireball-shot-01"));
 		Assert.Equal(1, GlobalData.magicVal);
 		Assert.True(Scene1.magic.magicFX_Fire.transform.localPosition.x > 1);
-		Assert.True(Scene1.gameCam.GetComponent<Colorful.WhiteBalance>().enabled);
+		Assert.True(burn.enabled);
 		Assert.False(MagicBt.fireBt.gameObject.activeSelf);
 
 		Do("click magicBt_blue OnTouchUp", "wait 1");

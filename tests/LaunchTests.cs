@@ -75,7 +75,8 @@ public class LaunchTests : Play
 	[Fact]
 	public void TheShareButtonsHandACaptureOnAndSendTheShareEvent()
 	{
-		string log = Do("wait 1", "click UI_Manager ShareSocNetStart", "click UI_Manager ShareImgOnPause", "click UI_Manager ShareSocNetCompletion");
+		string log = Do("wait 1", "click UI_Manager ShareSocNetStart", "click UI_Manager ShareImgOnPause", "click UI_Manager ShareSocNetCompletion", "wait 0.1");
+		Assert.DoesNotContain("Error", log);
 		Assert.Equal(3, Count(log, "[ShareSheet] share \"Look how far I ran!\" with an image of 1280x720"));
 		foreach (var type in new[] { "StartScreenUICapt", "GamePlayCapt", "completionUICapt" })
 			Assert.Contains("Analytics.CustomEvent share {shareType=" + type + ", shareVal=}", log);

@@ -97,15 +97,19 @@ public class ToolTests : Play
 		Assert.Equal(1, AudioList.fireNum);
 		Scene1.rock.transform.position = Vector3.zero;
 
-		Do("click UI_Manager OnClickStartBt", "wait 3", "click touchGFX Show", "tap", "wait 0.1");
+		Assert.InRange(Find("mistGround").transform.localPosition.x, 0.04f, 0.07f);
+
+		Do("click UI_Manager OnClickStartBt", "wait 3", "tap", "wait 0.1");
 		Assert.Equal(new Vector2(9, 0.5f), (Vector2)Scene1.rock.transform.position);
-		Assert.Equal(0.5f, Find("flash").GetComponent<tk2dSprite>().color.a, 3);
+		var flash = Find("flash").GetComponent<tk2dSprite>();
+		Assert.InRange(flash.color.a, 0.1f, 0.5f);
 		Assert.True(Scene1.heroSpine.Axe.transform.localScale.x < 0 && Find("axeGlint").transform.lossyScale.x > 0);
 		var ground = Find("blackGround").transform;
 		Assert.Equal(-4, ground.position.y, 3);
 		Assert.Equal(Scene1.gameCam.transform.position.x, ground.position.x, 3);
 
 		string log = Do("wait 10");
+		Assert.Equal(0, flash.color.a);
 		Assert.Equal(0.8f, Scene1.gameCam.GetComponent<tk2dCamera>().ZoomFactorInGame, 3);
 		Assert.Equal(SkinSetter.Type.Knight_Blue, Zone_enemySkin.enemySkinType);
 		Assert.True(log.IndexOf("plays Souls_music_Boss-A") < log.IndexOf("plays Souls_music_Boss-B"));
@@ -119,7 +123,7 @@ public class ToolTests : Play
 	[Fact]
 	public void ToolSceneHelpers()
 	{
-		Assert.Contains("share \"Look how far I ran!\" with an image of 100x100", Do("scene 2", "wait 0.5", "click SpriteConvertor SpriteToTexture", "click ScreenFader GetTween"));
+		Assert.Contains("share \"Look how far I ran!\" with an image of 100x100", Do("scene 2", "wait 0.5", "click SpriteConvertor SpriteToTexture", "wait 0.02", "click ScreenFader GetTween"));
 		var fader = Find("ScreenFader").GetComponent<tk2dSprite>();
 		float alpha = fader.color.a;
 		Assert.InRange(alpha, 0.1f, 0.9f);

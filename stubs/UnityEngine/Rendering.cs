@@ -70,8 +70,11 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Nothing is drawn, so what is read is blank.
-		public void ReadPixels(Rect source, int destX, int destY) { }
+		// Nothing is drawn, so what is read is blank; as on a device, the screen is there to read only at the frame's end.
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			if (!Engine.inEndOfFrame) Debug.LogError("ReadPixels called outside the frame's end");
+		}
 		public void Apply() { }
 	}
 

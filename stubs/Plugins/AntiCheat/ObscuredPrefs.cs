@@ -1,42 +1,16 @@
-// Stand-in for ObscuredPrefs (CodeStage.AntiCheat.ObscuredTypes): a preference store of its own, in memory, apart from PlayerPrefs.
-using System.Collections.Generic;
+// Stand-in for ObscuredPrefs (CodeStage.AntiCheat.ObscuredTypes): as on a device, its values are kept inside PlayerPrefs, under keys of its own.
 using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	public static class ObscuredPrefs
 	{
-		static readonly Dictionary<string, object> store = new Dictionary<string, object>();
+		const string Prefix = "ObscuredPrefs.";
 
-		static ObscuredPrefs()
-		{
-			Host.onReset += store.Clear;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return store.ContainsKey(key);
-		}
-
-		public static void SetInt(string key, int value)
-		{
-			store[key] = value;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			store[key] = value;
-		}
-
-		// As PlayerPrefs: a missing key, or one stored with another type, reads 0.
-		public static int GetInt(string key)
-		{
-			return store.TryGetValue(key, out object v) && v is int i ? i : 0;
-		}
-
-		public static float GetFloat(string key)
-		{
-			return store.TryGetValue(key, out object v) && v is float f ? f : 0f;
-		}
+		public static bool HasKey(string key) { return PlayerPrefs.HasKey(Prefix + key); }
+		public static void SetInt(string key, int value) { PlayerPrefs.SetInt(Prefix + key, value); }
+		public static void SetFloat(string key, float value) { PlayerPrefs.SetFloat(Prefix + key, value); }
+		public static int GetInt(string key) { return PlayerPrefs.GetInt(Prefix + key); }
+		public static float GetFloat(string key) { return PlayerPrefs.GetFloat(Prefix + key); }
 	}
 }
