@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 
@@ -54,9 +53,7 @@ public static class Scene2
 			list[i] = Scene1.Sprite(SceneKit.Go("item_" + i, items, i, 0), "item_" + i, 1, 1).gameObject;
 			list[i].SetActive(false);
 		}
-		var browse = SceneKit.Add<ItemBrowse>(items, b => b.clipList = list);
-		// maxClip is saved with the scene (read-only in the inspector): the list's length.
-		typeof(ItemBrowse).GetField("maxClip", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(browse, list.Length);
+		SceneKit.Add<ItemBrowse>(items, b => b.clipList = list);
 		SceneKit.Add<tk2dSpriteToTextureConvertor>(SceneKit.Go("SpriteConvertor"), c => c.sourceSprite = rotateMe.GetComponent<tk2dSprite>());
 
 		// A black fade over the view, its caption following its alpha when told.

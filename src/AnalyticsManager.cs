@@ -178,7 +178,8 @@ public class AnalyticsManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// This path sends only GamePlay_end and leaves the seconds counter running.
+	/// This path sends only GamePlay_end; it stops the seconds counter, so the next session counts
+	/// from a single chain.
 	/// </summary>
 	public static void TrackGamePlayTimeNotDie() {
 		if (timeStartGamePlay == -1) {
@@ -193,6 +194,8 @@ public class AnalyticsManager : MonoBehaviour {
 		}
 		
 		long value_long = (long) Mathf.Round (endTime);
+
+		instance.StopGamePlayCount ();
 		
 		Analytics.CustomEvent ("GamePlay_end", new Dictionary<string, object> ()
 		                       {

@@ -85,24 +85,26 @@ public class AnimSpine_Interface_Enemy : MonoBehaviour, Anim_Interface {
 		if(IsPlaying(name))
 			return;
 
+		bool doLoop = false;
 		switch (name) {
 			case "idle":
 			case "fly":
 			case "run":
 				anim.state.End -= OnEnd;
+				doLoop = true;
 				break;
 
 			default:
 				break;
 		}
 
-		// Always unsubscribed, so the switch above has no further effect.
+		// Always unsubscribed, so the switch above only picks the clips that loop.
 		anim.state.End -= OnEnd;
 
 		float timescale = initTimeScale * p_timeScale;
 
-		// Enemy animations never loop.
-		anim.state.SetAnimation (0, name, false).timeScale = timescale;
+		// Only idle, fly and run loop, as the hero's idle and run do.
+		anim.state.SetAnimation (0, name, doLoop).timeScale = timescale;
 		if(!hack_isNito)
 		{
 			anim.skeleton.SetToSetupPose();

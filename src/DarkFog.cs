@@ -21,7 +21,6 @@ public class DarkFog : MonoBehaviour {
 		originalPosition = transform.position + new Vector3(-999,0,0);
 		
 		GlobalEventManager.AddListener("RESTART",OnRestart , this);
-		StartCoroutine(RandomSound());
 	}
 	public void OnDestroy()
 	{
@@ -34,6 +33,13 @@ public class DarkFog : MonoBehaviour {
 		Debug.Log("////////////////////// FOG OnRestart_");
 		transform.position = originalPosition;
 		gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The sound loop starts each time the fog is shown again, since OnRestart hides it.
+	/// </summary>
+	public void OnEnable()
+	{
 		StartCoroutine(RandomSound());
 	}
 	IEnumerator RandomSound()
@@ -60,7 +66,7 @@ public class DarkFog : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Disabling stops the sound loop, which OnRestart starts again.
+	/// Disabling stops the sound loop, which OnEnable starts again.
 	/// </summary>
 	public void OnDisable()
 	{

@@ -305,6 +305,11 @@ public class GroundFactory : MonoBehaviour {
 			GroundSwapZone.groundToSwap = groundToSwap;
 		}
 
+		// With no transition tile, the master's Spawn takes a tile of the new group at once, so
+		// the index is drawn from that group.
+		if (!isSubChange && !isTransition) {
+			Set_indexPrefab ();
+		}
 	}
 
 

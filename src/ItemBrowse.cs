@@ -17,8 +17,11 @@ public class ItemBrowse : MonoBehaviour {
     [SerializeField]
     private int _clipIndex;
     void Awake() {
+        maxClip = clipList.Length;
     }
     public void SetClip(int p_clipIndex) {
+        // Only the chosen clip stays shown.
+        clipList[index].SetActive(false);
         _clipIndex = p_clipIndex;
         // Wraps the clip index into range, e.g. maxClip 3 and index 7 give 1.
         modulo = _clipIndex % maxClip;

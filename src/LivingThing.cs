@@ -161,10 +161,8 @@ public class LivingThing : MonoBehaviour {
 
 			} else {
 
-				// A non-player hit with no attackTrigger returns here, before health is reduced.
-				if(attackTrigger == null)return; 
-
-				blocked = attackTrigger.isBlocked;
+				// A non-player hit with no attackTrigger, such as a fall, is not blocked.
+				blocked = attackTrigger != null && attackTrigger.isBlocked;
 			}
 
 
@@ -190,11 +188,11 @@ public class LivingThing : MonoBehaviour {
 					// Example: damage 10, pushVal 100. With the zone on the left, powerVal is -80
 					// and the player moves +12 over 0.2 s. With the zone on the right, the move is
 					// -15.
-					powerVal = -damageZone.pushVal * .8f;
+					powerVal = -cap * .8f;
 					
 					
 				}else{
-					powerVal = damageZone.pushVal;
+					powerVal = cap;
 					
 				}
 				

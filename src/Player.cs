@@ -53,7 +53,8 @@ public class Player : LivingThing
 	}
 
 	public void Update () {
-		if (Input.GetKeyDown (KeyCode.A)) {
+		// The kill key is a debug tool, as debug_isCannotDie is.
+		if (AppManager.isDebugMode && Input.GetKeyDown (KeyCode.A)) {
 			DamageTarget(999999,null);
 		}
 	}

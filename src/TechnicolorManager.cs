@@ -51,19 +51,24 @@ public class TechnicolorManager : MonoBehaviour {
 	void ShowFX()
 	{
 		fx.Balance = val_ref;
-		// Starts from zero so each flash ramps from no tint, even if a previous flash is still
-		// running.
+		// Starts from zero so each flash ramps from no tint; a previous flash still running is
+		// killed, so its fade can't switch the effect off under this one.
+		if(tween != null)
+		{
+			tween.Kill();
+		}
 		amount_Current = 0;
 		UpdateFX();
 
 		fx.enabled = true;
-		DOTween.To(()=>amount_Current, x=> amount_Current = x, amount_ref, 0.6f).OnUpdate(UpdateFX)
+		tween = DOTween.To(()=>amount_Current, x=> amount_Current = x, amount_ref, 0.6f).OnUpdate(UpdateFX)
 			.OnComplete(ShowFXBack);
 	}
 
+	Tween tween;
 	void ShowFXBack()
 	{
-		DOTween.To(()=>amount_Current, x=> amount_Current = x, 0, 6f).OnUpdate(UpdateFX)
+		tween = DOTween.To(()=>amount_Current, x=> amount_Current = x, 0, 6f).OnUpdate(UpdateFX)
 			.OnComplete(ShowFXComplete);
 	}
 

@@ -26,8 +26,8 @@ public class TextureScroller : MonoBehaviour
 			}
 			else
 			{
-				// Scaled-time mode steps once per second regardless of fps.
-				yield return new WaitForSeconds(1f);
+				// Scaled-time mode steps at the same rate, but stops while paused.
+				yield return new WaitForSeconds(1f / this.fps);
 			}
 			this.scrollVal += this.scrollSpeed;
 			// Material access makes a per-renderer material instance; offset grows by scrollSpeed

@@ -17,6 +17,8 @@ public class ZoomZone : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D (Collider2D target){
 		if(target.CompareTag("Player")){
+		// A zoom still running, from the intro or another zone, would fight this one.
+		ZoomFactorManager.instance.ClearTween();
 		ZoomFactorManager.instance.Fade(zoomVal, time, DG.Tweening.Ease.Linear);
 		}
 	}

@@ -91,6 +91,12 @@ public class FightTests : Play
 		Do("click magicBt_yellow OnTouchUp");
 		Assert.Equal(100, Scene1.hero.stats.Health);
 		Assert.Equal(3, GlobalData.magicVal);
+		// A flash cast while the last one fades stays on after that fade's end.
+		Do("wait 2");
+		Scene1.magic.StartMagic(SimplePickup.MagicType.magicBlue);
+		Do("wait 1.5");
+		Assert.True(tint.enabled);
+		Assert.Equal(TechnicolorManager.instance.blueVal, tint.Balance);
 	}
 
 	[Fact]
@@ -150,8 +156,22 @@ public class FightTests : Play
 	{
 		Do(Start, "wait 1");
 		Scene1.hero.transform.position = new Vector3(4, y, 0);
+		Scene1.nito.transform.position = new Vector3(30, y, 0);
 		Do("wait 0.6");
 		Assert.Equal(dead, Scene1.hero.isDead);
+		Assert.Equal(dead, Scene1.nito.isDead);
+	}
+
+	[Fact]
+	public void EnemyIdleLoopsAndOtherClipsEnd()
+	{
+		Do(Start, "wait 1");
+		var anim = Scene1.nito.GetComponentInChildren<AnimSpine_Interface_Enemy>();
+		anim.Play("attack");
+		Do("wait 0.7");
+		anim.Play("idle");
+		Do("wait 1.5");
+		Assert.Equal("idle", Scene1.nito.GetComponentInChildren<SkeletonAnimation>().AnimationName);
 	}
 
 	[Fact]

@@ -77,8 +77,15 @@ public class RunTests : Play
 		Assert.Contains("PlaySound attack", Do("tap", "wait 0.1"));
 		Assert.Contains(Clip(), Animator2.hero_attackTypeList);
 		Assert.True(Scene1.heroCharacter.attackTrigger.gameObject.activeSelf);
-		Do("wait 0.4");
-		Assert.False(Scene1.heroCharacter.attackTrigger.gameObject.activeSelf);
+		// A tap past the hit window queues no second attack.
+		Do("wait 0.25", "tap");
+		bool again = false;
+		for (int i = 0; i < 15; i++)
+		{
+			Host.RunFrames(1);
+			again |= Scene1.heroCharacter.attackTrigger.gameObject.activeSelf;
+		}
+		Assert.False(again);
 
 		Do("press 0.5");
 		Assert.True(Scene1.hero.isBlocking);
@@ -197,6 +204,36 @@ public class RunTests : Play
 			}
 		}
 		Assert.True(switches >= 2);
+	}
+
+	[Fact]
+	public void WithoutATransitionPoolTheSwitchTakesATileOfTheNewGroup()
+	{
+		Scene1.groundFactory.pooltransitionName = "";
+		Do("click UI_Manager OnClickStartBt", "wait 0.5");
+		var f = Scene1.groundFactory;
+		// The second group with one tile, fewer than the first's four.
+		f.prefabGroupList[1].prefabNameList = new[] { "env2_Midground_A" };
+		for (int i = 0; i < 40; i++)
+		{
+			string name = f.Spawn("", -1).name;
+			Assert.StartsWith("env" + (f.indexPrefabGroup + 1) + "_Midground_", name);
+		}
+	}
+
+	[Fact]
+	public void RestartsInPlaceBringBackTheFogSoundAndKeepOneAggressivityDecay()
+	{
+		Do("click UI_Manager OnClickStartBt", "wait 2");
+		AppManager.RestartGame();
+		AppManager.RestartGame();
+		string log = Do("wait 2");
+		Assert.Contains("MAGIC_SPELL_Ghost_Metallic_Whoosh_stereo", log);
+		Assert.DoesNotContain("couldn't be started", log);
+		// One chain halves at most twice a second: 8, 4, 2.
+		Scene1.heroAnimator.aggressivity = 8;
+		Do("wait 1");
+		Assert.True(Scene1.heroAnimator.aggressivity >= 2);
 	}
 
 	[Fact]

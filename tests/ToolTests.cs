@@ -27,6 +27,10 @@ public class ToolTests : Play
 		Assert.Equal(stopped, clock.text);
 		Do("key P", "wait 1");
 		Assert.Equal("0:03", clock.text);
+		Scene1.app.isDebug = false;
+		Do("key A", "wait 0.1");
+		Assert.False(Scene1.hero.isDead);
+		Scene1.app.isDebug = true;
 		Do("key A", "wait 0.1");
 		Assert.True(Scene1.hero.isDead);
 
@@ -147,8 +151,22 @@ public class ToolTests : Play
 	public void ItemBrowseWrapsTheIndex()
 	{
 		Do("scene 2", "wait 0.1");
-		Scene2.items.GetComponent<ItemBrowse>().SetClip(7);
+		var browse = Scene2.items.GetComponent<ItemBrowse>();
+		browse.SetClip(7);
 		Assert.Equal(new[] { 1 }, Enumerable.Range(0, 3).Where(i => Scene2.items.transform.GetChild(i).gameObject.activeSelf));
+		browse.SetClip(2);
+		Assert.Equal(new[] { 2 }, Enumerable.Range(0, 3).Where(i => Scene2.items.transform.GetChild(i).gameObject.activeSelf));
+	}
+
+	[Fact]
+	public void AZoomZoneEnteredDuringTheIntroZoomKeepsItsZoom()
+	{
+		Do("click UI_Manager OnClickStartBt", "wait 1");
+		Scene1.hero.GetComponent<Rigidbody2D>().isKinematic = true;
+		Scene1.hero.GetComponent<HeroController.Platformer2DUserControlSwipe>().enabled = false;
+		Scene1.hero.transform.position = new Vector3(12, 0.9f, 0);
+		Do("wait 3");
+		Assert.Equal(0.8f, Scene1.gameCam.GetComponent<tk2dCamera>().ZoomFactorInGame, 3);
 	}
 
 	[Theory]

@@ -109,6 +109,8 @@ public class Animator2 : MonoBehaviour {
     }
     void OnStart(){
         animSprite.Play(hero_intro,1);
+        // One decay chain at a time, however many restarts.
+        StopCoroutine("DecreaseAgressivity");
         StartCoroutine("DecreaseAgressivity");
     }
 	IEnumerator CheckCollider () {
@@ -215,8 +217,7 @@ public class Animator2 : MonoBehaviour {
         }
         prevAggressivity = aggressivity;
         yield return new WaitForSeconds(decreaseAgressivityDelay) ;
-        // Restarts itself rather than looping; each RESTART starts another chain, so restarts
-        // stack decay rates.
+        // Restarts itself rather than looping; RESTART stops the running chain before it starts one.
         StartCoroutine("DecreaseAgressivity");
 
     }

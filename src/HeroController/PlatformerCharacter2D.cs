@@ -349,7 +349,7 @@ namespace HeroController
 		}
 		void OnHitEnd()
 		{
-			isAllowToRegisterAttack = true;
+			isAllowToRegisterAttack = false;
 			ResetAnimationEventTriggered();
 			ShowAttackTrigger( false );
 		}
