@@ -122,8 +122,9 @@ public class LeaderboardCom : MonoBehaviour
         };
 
 
-		// requestTime is never reset here, so retries and later checks share the same 6-second
-		// budget.
+		// Each request gets the whole 6-second budget from one watchdog chain.
+		StopCoroutine ("CheckRequestTime");
+		requestTime = 0;
 		StartCoroutine ("CheckRequestTime");
 		// Cancels any in-flight request first, because all three request kinds share xmlLoading.
 		KillLeanLoader(xmlLoading);
@@ -140,8 +141,8 @@ public class LeaderboardCom : MonoBehaviour
 
 
 	/// <summary>
-	/// The retry count is never reset, so after three failures in total every later error goes
-	/// straight to the message.
+	/// The retry count starts again after an answer or the message, so each check gets its three
+	/// tries.
 	/// </summary>
 	void OnCheckIfCanEnterError(string p_response)
 	{
@@ -150,6 +151,7 @@ public class LeaderboardCom : MonoBehaviour
 		if (retry < maxRetry) {
 			StartCoroutine ("CheckIfCanEnterAgain");
 		} else {
+			retry = 0;
 			// The watchdog would show the message a second time and call back twice.
 			StopCoroutine ("CheckRequestTime");
             ShowNoInternetMsg(OnCheckIfCanEnterCompleteCallBack);
@@ -200,6 +202,7 @@ public class LeaderboardCom : MonoBehaviour
 	{
 
 		StopCoroutine ("CheckRequestTime");
+		retry = 0;
 
 		// The server reply must be exactly "true"; any other text, including whitespace, counts as
 		// not qualifying.
@@ -226,7 +229,7 @@ public class LeaderboardCom : MonoBehaviour
     [EasyEditor.Inspector]
     public void Submit(int p_score, string p_name, System.Action p_callBack = null)
     {
-		// One submit per component lifetime: canSubmit is never set back to true in this class.
+		// One submit per component lifetime, unless the request failed.
 		if (!canSubmit)
 		{
 			return;
@@ -279,11 +282,18 @@ public class LeaderboardCom : MonoBehaviour
     }
 
 	/// <summary>
-	/// On error the submit callback never runs.
+	/// On error the submit counts as failed, the callback still runs and a new submit is allowed.
 	/// </summary>
 	void OnSubmitError(string p_response)
 	{
 		Debug.Log ("OnSubmitError : " + p_response);
+		canSubmit = true;
+		IS_SUBMIT_SUCCESS = false;
+
+        if (OnSubmitCompleteCallBack!=null)
+        {
+            OnSubmitCompleteCallBack();
+        }
     }
 
 
@@ -323,6 +333,11 @@ public class LeaderboardCom : MonoBehaviour
 
 	void OnLoadXMLError(string p_response)
 	{
+		// The last board loaded, if any, is shown again, as the throttle does.
+		if (OnLoadXMLCompleteCallBack != null && GlobalData.xmlLeaderboardData != null)
+		{
+			StartCoroutine("OnLoadXMLCompleteCallBack_delay");
+		}
 	}
 
     IEnumerator OnLoadXMLCompleteCallBack_delay()

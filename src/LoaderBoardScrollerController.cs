@@ -68,10 +68,10 @@ public class LoaderBoardScrollerController : tk2dUIBaseDemoController
     {
         DoSetActive(contentRoot, false);
 
-        if (contentRoot.GetComponent<LeaderBoardScrollItem>())
+        // Rows past the XML's items are left empty.
+        if (contentRoot.GetComponent<LeaderBoardScrollItem>() && this._indexItem < this.itemList.Count)
         {
-            // Assumes the XML holds at least as many items as rows and that each has name and
-            // numeric score nodes; otherwise indexing or int.Parse throws.
+            // Assumes each item has name and numeric score nodes; otherwise int.Parse throws.
             string _name = this.itemList[this._indexItem].SelectSingleNode("name").InnerText;
             string _score = itemList [this._indexItem].SelectSingleNode ("score").InnerText;
             contentRoot.GetComponent<LeaderBoardScrollItem>().InitItem(this._indexItem + 1, _name, int.Parse(_score));
@@ -167,14 +167,16 @@ public class LoaderBoardScrollerController : tk2dUIBaseDemoController
                     position -= size;
                 }
             }
-            lastListItem.transform.localPosition = new Vector3(position, lastListItem.transform.localPosition.y, 0.0f);
+            lastListItem.transform.localPosition = scrollAxes == Axes.XAxis
+                ? new Vector3(position, lastListItem.transform.localPosition.y, 0.0f)
+                : new Vector3(lastListItem.transform.localPosition.x, position, 0.0f);
             if (scrollAxes == Axes.XAxis)
             {
                 position += (lastListItem.GetMaxBounds() - lastListItem.GetMinBounds()).x;
             }
             else if (scrollAxes == Axes.YAxis)
             {
-                position += (lastListItem.GetMaxBounds() - lastListItem.GetMinBounds()).y;
+                position -= (lastListItem.GetMaxBounds() - lastListItem.GetMinBounds()).y;
             }
             // Abs is needed because the vertical offset is negative: with 10 rows of 0.5, the
             // content length is 5 plus the footer height.

@@ -101,10 +101,14 @@ public class ScoreHUD : MonoBehaviour {
 
 		// The total is always rebuilt from the three parts rather than added to.
 		GlobalData.scoreVal = instance.totalPoint = instance.point_distance + instance.point_kill  + instance.point_pickup;
-		// Each call starts a new tween on the same static counter without stopping the previous
-		// one.
-		DOTween.To(()=> totalPointToDisplay, x => totalPointToDisplay = x, instance.totalPoint, instance.speedTweenScore).OnUpdate(UpdatePointDisplay);
+		// Each call replaces the running tween on the shared counter, so a restart can stop it.
+		if(scoreTween != null)
+		{
+			scoreTween.Kill();
+		}
+		scoreTween = DOTween.To(()=> totalPointToDisplay, x => totalPointToDisplay = x, instance.totalPoint, instance.speedTweenScore).OnUpdate(UpdatePointDisplay);
 	}
+	static Tween scoreTween;
 	static void UpdatePointDisplay()
 	{
 		string text = string.Empty + totalPointToDisplay;
@@ -143,6 +147,10 @@ public class ScoreHUD : MonoBehaviour {
 	}
 	private void OnStart()
 	{
+		if(scoreTween != null)
+		{
+			scoreTween.Kill();
+		}
 		point_kill = 0;
 		point_distance = 0;
 		point_pickup = 0;

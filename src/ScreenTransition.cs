@@ -78,7 +78,8 @@ public class ScreenTransition : MonoBehaviour
 		}
 		else
 		{
-			// With no sprite found the lock stays set, since OnTransitionInComplete never runs.
+			// With no sprite found the lock stays set until a PlayOutTween, since
+			// OnTransitionInComplete never runs.
 			Debug.Log("rend.DOFade issue - gameObject.name : " + base.gameObject.name);
 		}
 		this.isTweenRunning = true;
@@ -100,6 +101,8 @@ public class ScreenTransition : MonoBehaviour
 	public void PlayOutTween()
 	{
 		this.ClearTween();
+		// A fade-in cut short here never reaches OnTransitionInComplete, so its lock is released.
+		ScreenTransition.isPlayingTween = false;
 		this.isTweenRunning = true;
 		if (this.isDeathScreen)
 		{

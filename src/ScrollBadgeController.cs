@@ -220,8 +220,10 @@ void CustomizeListObject(Transform contentRoot)
         }
     }
     
-    // The trailing item goes at the running position as its x value, even on the Y axis.
-    lastListItem.transform.localPosition = new Vector3(position, lastListItem.transform.localPosition.y);
+    // The trailing item goes at the running position, along the scroll axis.
+    lastListItem.transform.localPosition = scrollAxes == Axes.XAxis
+      ? new Vector3(position, lastListItem.transform.localPosition.y)
+      : new Vector3(lastListItem.transform.localPosition.x, position);
     if (scrollAxes == Axes.XAxis)
     {
       position += lastListItem.GetMaxBounds().x - lastListItem.GetMinBounds().x;
@@ -229,7 +231,7 @@ void CustomizeListObject(Transform contentRoot)
 
     else if (scrollAxes == Axes.YAxis)
     {
-      position += lastListItem.GetMaxBounds().y - lastListItem.GetMinBounds().y;
+      position -= lastListItem.GetMaxBounds().y - lastListItem.GetMinBounds().y;
     }
 
     // ContentLength is the absolute extent, since on the Y axis position runs negative: 3 rows of

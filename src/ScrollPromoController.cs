@@ -196,7 +196,9 @@ public class ScrollPromoController : tk2dUIBaseDemoController {
         }
     }
     
-    lastListItem.transform.localPosition = new Vector3(lastListItem.transform.localPosition.x, position);
+    lastListItem.transform.localPosition = scrollAxes == Axes.XAxis
+      ? new Vector3(position, lastListItem.transform.localPosition.y)
+      : new Vector3(lastListItem.transform.localPosition.x, position);
 
     if (scrollAxes == Axes.XAxis)
     {
@@ -205,7 +207,7 @@ public class ScrollPromoController : tk2dUIBaseDemoController {
 
     else if (scrollAxes == Axes.YAxis)
     {
-      position += lastListItem.GetMaxBounds().y - lastListItem.GetMinBounds().y;
+      position -= lastListItem.GetMaxBounds().y - lastListItem.GetMinBounds().y;
     }
     
     manualScrollableArea.ContentLength = Mathf.Abs(position);
@@ -232,6 +234,8 @@ public class ScrollPromoController : tk2dUIBaseDemoController {
            INode = xmlData.SelectSingleNode("promo");
       }
       catch(Exception){
+           // No data yet: an empty list.
+           numItem = 0;
            return;
       }
       

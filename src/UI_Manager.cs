@@ -156,9 +156,8 @@ public class UI_Manager: MonoBehaviour {
 		// during play timeScale is above 0.5 and input falls through.
 		if(Time.timeScale > 0.5f) return;
 
-		// GetKey is true on every frame the key is held, so a single press can repeat the action
-		// until the scene reloads.
-		if(Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu) || Input.GetKey(KeyCode.DownArrow) )
+		// GetKeyDown, so a key held over several frames acts once.
+		if(Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu) || Input.GetKeyDown(KeyCode.DownArrow) )
 		{
 			if( currentScreen == startScreen)
 			{ 
@@ -559,7 +558,8 @@ public class UI_Manager: MonoBehaviour {
 		{
 			currentScreen.PlayOutTween();
 			prevScreen = currentScreen;
-			currentScreen = null;
+			// Past the setter, which ignores null: no screen is current until the next one shows.
+			_currentScreen = null;
 		}
 	}
 
@@ -695,6 +695,9 @@ public class UI_Manager: MonoBehaviour {
 			ResetGame();
 			return;
 		}
+
+		// A new race between the fade and the leaderboard answer.
+		isOnGameEnd2Tried = false;
 
 
 		if(InternetUtils.isOnline) {

@@ -76,7 +76,42 @@ public class BoardTests : Play
 		Assert.Equal(10, rows.Length);
 		Assert.Equal("1 ALE " + score, rows[0]);
 		Assert.Equal("10 --- 0", rows[9]);
-		Assert.False(Scene1.ui.loaderBoardScrollerController.loadingMsg.activeSelf);
+		var board = Scene1.ui.loaderBoardScrollerController;
+		Assert.False(board.loadingMsg.activeSelf);
+		// Ten rows of 0.5 down from 0, then the footer of 1.
+		Assert.Equal(new Vector3(0, -5, 0), board.lastListItem.transform.localPosition);
+		Assert.Equal(6, board.manualScrollableArea.ContentLength);
+
+		// A load that fails shows the board loaded before.
+		ScoresServer.Stop(server);
+		Do("click UI_Manager OnBackBtClick", "wait 1", "click UI_Manager ShowLeaderboard", "wait 2");
+		Assert.Equal("1 ALE " + score, Rows()[0]);
+		Assert.False(board.loadingMsg.activeSelf);
+	}
+
+	[Fact]
+	public void ABoardOfFewerThanTenFillsItsRows()
+	{
+		Serve();
+		Do("wait 1", "click UI_Manager ShowLeaderboard", "wait 2");
+		var doc = new System.Xml.XmlDocument();
+		doc.LoadXml("<board><leaderboard><item><name>ANN</name><score>9</score></item></leaderboard></board>");
+		GlobalData.xmlLeaderboardData = doc.DocumentElement;
+		Scene1.ui.OnLeaderboardXmlData_ready();
+		Do("wait 1.5");
+		Assert.Equal("1 ANN 9", Rows()[0]);
+	}
+
+	[Fact]
+	public void ASubmitThatFailsStillLeadsToCompletion()
+	{
+		Serve();
+		End(777, "wait 2");
+		ScoresServer.Stop(server);
+		Do("text NameInput jo", "click UI_Manager OnLeaderboardEnterSubmit", "wait 1");
+		Assert.Equal("completionScreen", Screen());
+		Assert.False(LeaderboardCom.IS_SUBMIT_SUCCESS);
+		Assert.True(Scene1.leaderboardCom.canSubmit);
 	}
 
 	[Fact]
@@ -120,6 +155,9 @@ public class BoardTests : Play
 		Assert.Equal("Kill\n30 enemies", rows[0].badgeBox2.description.text);
 		Assert.Equal(0, rows[1].badgeBox1.transform.localPosition.x);
 		Assert.False(Scene1.badgeScroller.altContent.activeSelf);
+		// Two rows of 3 down from 0, then the footer of 1.
+		Assert.Equal(new Vector3(0, -6, 0), Scene1.badgeScroller.lastListItem.transform.localPosition);
+		Assert.Equal(7, Scene1.badgeScroller.manualScrollableArea.ContentLength);
 
 		string share = Do("click shareBadgeBt ShareBadge", "wait 0.1");
 		Assert.Contains("share {shareType=Badge, shareVal=badge_Boss_Gold}", share);
@@ -161,6 +199,17 @@ public class BoardTests : Play
 	}
 
 	[Fact]
+	public void ASecondOfflineGameEndAfterAnInPlaceRestartShowsTheCompletionAndLiftsTheFade()
+	{
+		Offline();
+		End(34, "wait 8");
+		Do("click UI_Manager OnClickStartBt", "wait 2");
+		End(35, "wait 4");
+		Assert.Equal("completionScreen", Screen());
+		Assert.Equal(0, Scene1.blackFader.color.a);
+	}
+
+	[Fact]
 	public void OnlyAScoreAboveTheTenthEntersItsName()
 	{
 		Serve(Enumerable.Repeat("BOB\t2000", 10).ToArray());
@@ -199,10 +248,10 @@ public class BoardTests : Play
 		Assert.Equal("completionScreen", Screen());
 		Assert.False(Scene1.leaderboardCom.errorMSG.gameObject.activeSelf);
 
-		// The retries are spent for good: the next failure shows the message at once.
+		// The next check gets its three tries again.
 		Scene1.leaderboardCom.CheckIfCanEnter(900);
 		log = Do("wait 0.2");
-		Assert.Equal(1, Count(log, "OnCheckIfCanEnterError"));
+		Assert.Equal(3, Count(log, "OnCheckIfCanEnterError"));
 		Assert.Equal(1, Count(log, "ShowMSG"));
 	}
 
@@ -220,6 +269,12 @@ public class BoardTests : Play
 		Do("wait 3");
 		Assert.True(answered);
 		Assert.False(LeaderboardCom.CAN_ENTER);
+
+		// The next check has the whole six seconds again.
+		Scene1.leaderboardCom.CheckIfCanEnter(100);
+		Scene1.leaderboardCom.LoadXML();
+		Assert.DoesNotContain("ShowMSG", Do("wait 5.9"));
+		Assert.Contains("ShowMSG", Do("wait 0.2"));
 	}
 
 	[Fact]

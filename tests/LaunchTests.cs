@@ -139,6 +139,9 @@ public class LaunchTests : Play
 		// A death screen shows at once and holds no lock.
 		Assert.NotNull(ui.dieScreen.PlayInTween(0));
 		Assert.NotNull(ui.completionScreen.PlayInTween());
+		// Closed during its fade-in, it leaves no lock behind.
+		ui.completionScreen.PlayOutTween();
+		Assert.NotNull(ui.controlCenter.PlayInTween());
 	}
 
 	[Theory]

@@ -94,9 +94,9 @@ public class PromoTests : Play
 
 	// Rows stack down one row height (3) apart with the footer after them; a lone promo sits 0.72 lower.
 	[Theory]
-	[InlineData(1, new[] { -0.72 }, -3.72)]
-	[InlineData(2, new[] { 0.0, -3.0 }, -6.0)]
-	public void RowsStackDownAndASinglePromoIsOffset(int items, double[] rowY, double footerY)
+	[InlineData(1, new[] { -0.72 }, -3.72, 4.72)]
+	[InlineData(2, new[] { 0.0, -3.0 }, -6.0, 7.0)]
+	public void RowsStackDownAndASinglePromoIsOffset(int items, double[] rowY, double footerY, double length)
 	{
 		string dir = Directory.CreateTempSubdirectory("promos").FullName;
 		Directory.CreateDirectory(Path.Combine(dir, "promos"));
@@ -108,8 +108,18 @@ public class PromoTests : Play
 		Do("wait 1", "click UI_Manager MelrifenScreenBtClick", "wait 1.5");
 		Assert.Equal(rowY, Rows().Select(r => Math.Round(r.transform.localPosition.y, 3)));
 		Assert.Equal(footerY, Math.Round(Scene1.promoList.lastListItem.transform.localPosition.y, 3));
+		Assert.Equal(length, Math.Round(Scene1.promoList.manualScrollableArea.ContentLength, 3));
 		Assert.True(SwapperShows(0));
 		Directory.Delete(dir, true);
+	}
+
+	[Fact]
+	public void WithNoPromoDataTheListIsEmpty()
+	{
+		Do("wait 1");
+		GlobalData.xmlPromoData = null;
+		Scene1.promoList.CreatePromoList();
+		Assert.Empty(Rows());
 	}
 
 	[Fact]
