@@ -13,11 +13,11 @@ public static partial class Scene1
 	static partial void Boards()
 	{
 		badgeSprites = new tk2dSpriteCollectionData();
-		var names = new System.Collections.Generic.List<tk2dSpriteDefinition> { new tk2dSpriteDefinition { name = "badge_locked", size = new Vector2(2, 2) } };
+		var definitions = new System.Collections.Generic.List<tk2dSpriteDefinition> { new tk2dSpriteDefinition { name = "badge_locked", size = new Vector2(2, 2) } };
 		foreach (var kind in new[] { "Boss", "Distance", "Kills", "Magic", "Score", "Pickup", "TimesPlayed", "Weapons" })
 			foreach (var tier in new[] { "Bronze", "Silver", "Gold" })
-				names.Add(new tk2dSpriteDefinition { name = "badge_" + kind + "_" + tier, size = new Vector2(2, 2) });
-		badgeSprites.spriteDefinitions = names.ToArray();
+				definitions.Add(new tk2dSpriteDefinition { name = "badge_" + kind + "_" + tier, size = new Vector2(2, 2) });
+		badgeSprites.spriteDefinitions = definitions.ToArray();
 
 		// Name entry.
 		var enter = ui.leaderboardScreen_ENTER.gameObject;

@@ -146,7 +146,7 @@ public static partial class Scene1
 		string[] names = { "magicBt_fire", "magicBt_blue", "magicBt_yellow" };
 		// A root of its own, woken after AppManager: MagicBt's Awake reads AppManager's instance.
 		var list = SceneKit.Go("magicBtList");
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < names.Length; i++)
 		{
 			var type = (SimplePickup.MagicType)(i + 1);
 			SceneKit.Add<MagicBt>(Sprite(SceneKit.Go(names[i], list, -2 + 2 * i, -4), names[i], 1.5f, 1.5f).gameObject, b => b.magicType = type);

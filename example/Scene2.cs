@@ -48,7 +48,7 @@ public static class Scene2
 
 		items = SceneKit.Go("ItemBrowse", (Transform)null, 0, -3);
 		var list = new GameObject[3];
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < list.Length; i++)
 		{
 			list[i] = Scene1.Sprite(SceneKit.Go("item_" + i, items, i, 0), "item_" + i, 1, 1).gameObject;
 			list[i].SetActive(false);

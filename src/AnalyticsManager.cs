@@ -145,7 +145,7 @@ public class AnalyticsManager : MonoBehaviour {
 		
 		
 		// The duration is rounded to whole seconds: 12.6 becomes 13.
-		long value_long = (long) Mathf.Round (endTime);
+		long duration = (long) Mathf.Round (endTime);
 
 		// Stop the counter first, so gamePlaySec is final when it is sent.
 		instance.StopGamePlayCount ();
@@ -154,7 +154,7 @@ public class AnalyticsManager : MonoBehaviour {
 
 		Analytics.CustomEvent ("GamePlay_end", new Dictionary<string, object> ()
 		                       {
-			{"duration", value_long },
+			{"duration", duration },
 			{"end_onDie", true }
 		});
 
@@ -168,7 +168,7 @@ public class AnalyticsManager : MonoBehaviour {
 
 
 	
-		googleAnalyticsV4.LogTiming("GamePlay_end", value_long, "OnDie_GamePlay", "onDie - true");
+		googleAnalyticsV4.LogTiming("GamePlay_end", duration, "OnDie_GamePlay", "onDie - true");
 		googleAnalyticsV4.LogTiming("GamePlay_end_2", instance.gamePlaySec, "OnDie_GamePlay", "onDie - true");
 
 
@@ -193,17 +193,17 @@ public class AnalyticsManager : MonoBehaviour {
 			endTime = Time.time - timeStartGamePlay;
 		}
 		
-		long value_long = (long) Mathf.Round (endTime);
+		long duration = (long) Mathf.Round (endTime);
 
 		instance.StopGamePlayCount ();
 		
 		Analytics.CustomEvent ("GamePlay_end", new Dictionary<string, object> ()
 		                       {
-			{"duration", value_long },
+			{"duration", duration },
 			{"end_onDie", false }
 		});
 		
-		googleAnalyticsV4.LogTiming("GamePlay_end", value_long, "OnQuit_GamePlay", "onDie - false");
+		googleAnalyticsV4.LogTiming("GamePlay_end", duration, "OnQuit_GamePlay", "onDie - false");
 		
 		timeStartGamePlay = -1;
 	}

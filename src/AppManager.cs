@@ -262,39 +262,39 @@ public class AppManager : MonoBehaviour {
 	/// <summary>
 	/// A missing key reads as 0.
 	/// </summary>
-	public static int GetPlayerPref_int(string val){
-		if (HasPlayerPref_int(val)) {
+	public static int GetPlayerPref_int(string key){
+		if (HasPlayerPref_int(key)) {
 			if (instance.isObscuredPrefs) {
-				return ObscuredPrefs.GetInt (val);
+				return ObscuredPrefs.GetInt (key);
 			}
 			else{
-				return PlayerPrefs.GetInt(val);
+				return PlayerPrefs.GetInt(key);
 			}
 		} else {
 			return 0;		
 		}
 	}
 	
-	public static bool HasPlayerPref_int(string val){
+	public static bool HasPlayerPref_int(string key){
 		if (instance.isObscuredPrefs) {
-			return ObscuredPrefs.HasKey (val);
+			return ObscuredPrefs.HasKey (key);
 		}else{
 			
 			
-			return PlayerPrefs.HasKey(val);
+			return PlayerPrefs.HasKey(key);
 		}
 		
 	}
 
 
-	public static float GetPlayerPref_float(string val){
+	public static float GetPlayerPref_float(string key){
 		// The key check goes through HasPlayerPref_int. A missing float reads as 1, not 0.
-		if (HasPlayerPref_int(val)) {
+		if (HasPlayerPref_int(key)) {
 			if (instance.isObscuredPrefs) {
-				return ObscuredPrefs.GetFloat (val);
+				return ObscuredPrefs.GetFloat (key);
 			}
 			else{
-				return PlayerPrefs.GetFloat(val);
+				return PlayerPrefs.GetFloat(key);
 			}
 		} else {
 			return 1;		

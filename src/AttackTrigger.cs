@@ -90,9 +90,9 @@ public class AttackTrigger : MonoBehaviour {
 
   	IEnumerator DamageEnemy()
 	{
-		GameObject  targetTemp2 = targetTemp;
+		GameObject  target = targetTemp;
 		yield return new WaitForEndOfFrame();        
-		DamageEnemy2(targetTemp2);
+		DamageEnemy2(target);
 	}
 
 	void DamageEnemy2(GameObject target)

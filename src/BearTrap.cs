@@ -79,10 +79,10 @@ public class BearTrap: MonoBehaviour {
 	}
 
 	public void OnDamage(){
-		Vector3 vtr=HeroController.PlatformerCharacter2D.instance.transform.position;
+		Vector3 heroPosition=HeroController.PlatformerCharacter2D.instance.transform.position;
 		// Only x moves; the hero keeps its height.
-		vtr.x=this.transform.position.x;
-		HeroController.PlatformerCharacter2D.instance.transform.position=vtr;
+		heroPosition.x=this.transform.position.x;
+		HeroController.PlatformerCharacter2D.instance.transform.position=heroPosition;
 		HeroController.PlatformerCharacter2D.instance.freeze=30;
 	}
 }

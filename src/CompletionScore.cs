@@ -40,7 +40,7 @@ public class CompletionScore : MonoBehaviour
 	/// Guards against running the animation twice, since OnEnable can fire again while the object
 	/// stays alive.
 	/// </summary>
-	private bool isAnimaDone;
+	private bool isAnimationStarted;
 	
 	public GameObject badgePart;
 
@@ -70,11 +70,11 @@ public class CompletionScore : MonoBehaviour
 	
     public void StartScoreAnimation()
     {
-		if (isAnimaDone)
+		if (isAnimationStarted)
 		{
 			return;
 		}
-		isAnimaDone = true;
+		isAnimationStarted = true;
 		
 		Debug.Log("scoreUI : StartScoreAnimation");
 		

@@ -217,16 +217,16 @@ public class GroundFactory : MonoBehaviour {
 		}
 
 
-		int q = 0;
+		int rerollCount = 0;
 		// With fewer than 3 tiles, avoiding the neighbour's index could loop without end, so the
-		// check is skipped; otherwise at most 5 rerolls are made.
+		// check is skipped; otherwise at most 4 rerolls are made.
 		if ( prefabGroupList[indexPrefabGroup].prefabNameList.Length >=3) {
 			while (indexPrefab == prev_prefabIndex) {
-				if (q > 3) {
+				if (rerollCount > 3) {
 					break;
 				}
 				Set_indexPrefab ();
-				q++;
+				rerollCount++;
 			}
 		}
 

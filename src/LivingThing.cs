@@ -29,17 +29,17 @@ public class LivingThing : MonoBehaviour {
                 _Health = value;
                 // Floats avoid integer division. Health can go below zero, so the fraction can
                 // too: max 10, health -5 gives -0.5.
-                float value2 =  ((float)_Health / (float)healthMax);
+                float healthFraction =  (float)_Health / healthMax;
 
                 if (progressBar != null)
                 {
-                    progressBar.Value = value2;
+                    progressBar.Value = healthFraction;
                 }
 
 
                 if (customBar != null)
                 {
-                    customBar.Value = value2;
+                    customBar.Value = healthFraction;
                 }
             }
         }

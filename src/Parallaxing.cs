@@ -100,10 +100,7 @@ public class Parallaxing : MonoBehaviour {
         }
 
 		if (fixBG) {
-			float parallax_y;
-			float x =  previousCamPos.y - cam.position.y; 
-		
-			parallax_y = x;
+			float parallax_y = previousCamPos.y - cam.position.y;
 			// A vertical camera move is divided by fixBG's local Z; a Z of 0 gives an infinite
 			// shift.
 			fixBG.position = new Vector3(fixBG.position.x, fixBG.position.y + parallax_y / fixBG.localPosition.z , fixBG.position.z);

@@ -229,9 +229,9 @@ public class ScrollPromoController : tk2dUIBaseDemoController {
 
       xmlData = GlobalData.xmlPromoData;
 
-      XmlNode INode;
+      XmlNode promoNode;
       try{
-           INode = xmlData.SelectSingleNode("promo");
+           promoNode = xmlData.SelectSingleNode("promo");
       }
       catch(Exception){
            // No data yet: an empty list.
@@ -239,7 +239,7 @@ public class ScrollPromoController : tk2dUIBaseDemoController {
            return;
       }
       
-      itemList = XmlLoader.GetNodeList(INode, "item");
+      itemList = XmlLoader.GetNodeList(promoNode, "item");
 
       numItem =  itemList.Count ;
   }

@@ -266,8 +266,7 @@ public class UI_Manager: MonoBehaviour {
 		AnalyticsManager.StartGamePlay();
 
 		//audio
-		DarkTonic.MasterAudio.PlaylistController a = DarkTonic.MasterAudio.PlaylistController.InstanceByName("PlaylistController_music",true);
-		a.FadeToVolume(1,1);
+		DarkTonic.MasterAudio.PlaylistController.InstanceByName("PlaylistController_music",true).FadeToVolume(1,1);
 	}
 
 	void OnPlayerDie()
@@ -456,8 +455,7 @@ public class UI_Manager: MonoBehaviour {
 		currentScreen =  pauseScreen.PlayInTween(0.23f);
 		AppManager.PauseGame ();
 
-		DarkTonic.MasterAudio.PlaylistController a = DarkTonic.MasterAudio.PlaylistController.InstanceByName("PlaylistController_music",true);
-		a.FadeToVolume(0,1);
+		DarkTonic.MasterAudio.PlaylistController.InstanceByName("PlaylistController_music",true).FadeToVolume(0,1);
 
 		pauseBt.enabled = false;
 		pauseBt.gameObject.SetActive(false);
@@ -474,8 +472,7 @@ public class UI_Manager: MonoBehaviour {
 
 		//audio
 
-		DarkTonic.MasterAudio.PlaylistController a = DarkTonic.MasterAudio.PlaylistController.InstanceByName("PlaylistController_music",true);
-		a.FadeToVolume(1,2.5f);
+		DarkTonic.MasterAudio.PlaylistController.InstanceByName("PlaylistController_music",true).FadeToVolume(1,2.5f);
 	}
 
 

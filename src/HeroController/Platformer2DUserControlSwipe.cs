@@ -86,10 +86,10 @@ public class Platformer2DUserControlSwipe : MonoBehaviour
         bool isJump = false;
         bool isRoll = false;
         if(gesture == EasyTouch.SwipeDirection.Up ||gesture == EasyTouch.SwipeDirection.UpRight ||gesture == EasyTouch.SwipeDirection.UpLeft ){
-            isRoll = true;
+            isJump = true;
         }
         if(gesture==EasyTouch.SwipeDirection.Right || gesture ==EasyTouch.SwipeDirection.UpRight ||gesture ==EasyTouch.SwipeDirection.DownLeft ||gesture ==EasyTouch.SwipeDirection.DownRight ||gesture ==EasyTouch.SwipeDirection.Left ||gesture ==EasyTouch.SwipeDirection.UpLeft){
-            isJump = true;
+            isRoll = true;
         }
         player.isBlocking = isBtDown;
 
@@ -101,7 +101,7 @@ public class Platformer2DUserControlSwipe : MonoBehaviour
             isRoll = false;
             isBtDown = false;
         }else{
-            m_Character.Move(joystickSpeed.x, isRoll , isTap, isBtDown,isJump);
+            m_Character.Move(joystickSpeed.x, isJump , isTap, isBtDown,isRoll);
         }
         ResetVal();
 
