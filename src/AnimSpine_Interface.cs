@@ -49,17 +49,12 @@ public class AnimSpine_Interface : MonoBehaviour, Anim_Interface {
 		}
 	}
 	
-	static Dictionary<string,int> scrn = new Dictionary<string,int>{{"hero_run",0}};
-	static Dictionary<string,int> spickNspan = new Dictionary<string, int>{{"character_idle",0}, {"character_run",0}};
 	/// <summary>
 	/// Returns the name unchanged.
 	/// </summary>
 	public  string ConvertAnimName(string name)
 	{
-		string converName = string.Empty;
-		
-		converName = name;
-		return converName;
+		return name;
 	}
 	
 	[SerializeField]

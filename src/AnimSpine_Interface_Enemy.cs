@@ -52,14 +52,9 @@ public class AnimSpine_Interface_Enemy : MonoBehaviour, Anim_Interface {
 		}
 	}
 	
-	static Dictionary<string,int> scrn = new Dictionary<string,int>{{"hero_run",0}};
-	static Dictionary<string,int> spickNspan = new Dictionary<string, int>{{"character_idle",0}, {"character_run",0}};
 	public  string ConvertAnimName(string name)
 	{
-		string converName = string.Empty;
-		
-		converName = name;
-		return converName;
+		return name;
 	}
 
 	private bool justEnable = true;

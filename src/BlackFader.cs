@@ -21,7 +21,7 @@ public class BlackFader : MonoBehaviour {
 	public static void FadeTo(float alpha, float seconds, Action onComplete = null, float delay = 0) {
 		Debug.Log("BlackFader: fade to " + alpha + " in " + seconds + " s");
 		if (instance.fadeTween != null) {
-			instance.fadeTween.Kill(false);
+			instance.fadeTween.Kill();
 		}
 		instance.fadeTween = instance.sprite.DOFade(alpha, seconds).SetDelay(delay).SetUpdate(true).OnComplete(() => {
 			if (onComplete != null) onComplete();

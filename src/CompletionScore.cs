@@ -64,7 +64,7 @@ public class CompletionScore : MonoBehaviour
 	{
 		if (_blinkAnimYoyo !=null)
 		{
-			_blinkAnimYoyo.Kill(false);
+			_blinkAnimYoyo.Kill();
 		}
 	}
 	

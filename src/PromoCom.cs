@@ -12,8 +12,7 @@ public class PromoCom : MonoBehaviour
 	public string filePath { get{ return "https://scores.example/promos/"; }}
 
 	public string promoXML{ get{ 
-			string val = filePath +  "promo.xml";
-			return  val; }}
+			return filePath +  "promo.xml"; }}
 	LeanLoading xmlLoading;
     System.Action  OnCheckIfCanEnterCompleteCallBack;
     System.Action OnSubmitCompleteCallBack;

@@ -96,12 +96,12 @@ public class PromoScrollItem : MonoBehaviour {
 		// once.
 		if (this.gameObject.activeInHierarchy)
         {
-            ShortcutExtensionsTk2d.DOFade(sprite, 0, 1).From().SetUpdate(true);
-            ShortcutExtensionsTk2d.DOFade(bgbox, 1, 1.5f).SetUpdate(true);
+            sprite.DOFade(0, 1).From().SetUpdate(true);
+            bgbox.DOFade(1, 1.5f).SetUpdate(true);
         }
         else
         {
-            ShortcutExtensionsTk2d.DOFade(bgbox, 1, 0).SetUpdate(true);
+            bgbox.DOFade(1, 0).SetUpdate(true);
         }
 
         if (OnLoadingComplete != null)

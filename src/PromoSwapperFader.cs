@@ -32,14 +32,14 @@ public class PromoSwapperFader : MonoBehaviour
 		}
 		else
 		{
-			GlobalEventManager.AddListener("ON_IS_PROMO_TIME_READY", new Action(this.OnIsPromo_ready), this);
+			GlobalEventManager.AddListener("ON_IS_PROMO_TIME_READY", OnIsPromo_ready, this);
 		}
 	}
 
 	public void OnIsPromo_ready()
 	{
 		// The listener is removed on first call so the fade starts only once per event.
-		GlobalEventManager.RemoveListener("ON_IS_PROMO_TIME_READY", new Action(this.OnIsPromo_ready), this);
+		GlobalEventManager.RemoveListener("ON_IS_PROMO_TIME_READY", OnIsPromo_ready, this);
 		this.UpdateOnIsPromo();
 	}
 
@@ -48,16 +48,16 @@ public class PromoSwapperFader : MonoBehaviour
 		this.sp = base.GetComponent<tk2dSprite>();
 		if (this.spTween != null)
 		{
-			this.spTween.Kill(false);
+			this.spTween.Kill();
 		}
 		// SetUpdate(true) runs the fade on unscaled time, so it still plays while timeScale is 0;
 		// on completion a 3s fade-out follows.
-		this.spTween = ShortcutExtensionsTk2d.DOFade(this.sp, 1f, 0.5f).SetUpdate(true).OnComplete(new TweenCallback(this.UpdateOnIsPromo2));
+		this.spTween = this.sp.DOFade(1f, 0.5f).SetUpdate(true).OnComplete(UpdateOnIsPromo2);
 	}
 
 	private void UpdateOnIsPromo2()
 	{
-		this.spTween = ShortcutExtensionsTk2d.DOFade(this.sp, 0f, 3f).SetUpdate(true);
+		this.spTween = this.sp.DOFade(0f, 3f).SetUpdate(true);
 	}
 
 	private Tween spTween;

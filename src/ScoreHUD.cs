@@ -55,9 +55,6 @@ public class ScoreHUD : MonoBehaviour {
 		scoreAddition.transform.localScale = instance.scoreAdd_refScale;
 	}
 
-	private static DG.Tweening.Core.DOGetter<int> hj;
-
-	private static DG.Tweening.Core.DOSetter<int> hk;
 	/// <summary>
 	/// Adds points of one kind and tweens the shown total towards the new sum; ignored once the
 	/// player is dead.
@@ -116,7 +113,7 @@ public class ScoreHUD : MonoBehaviour {
 		// left as they are.
 		while (text.Length < 4)
 		{
-			text = "0" + text.ToString();
+			text = "0" + text;
 		}
 		instance.textMesh.text =  text;
 	}

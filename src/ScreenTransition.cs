@@ -74,7 +74,7 @@ public class ScreenTransition : MonoBehaviour
 			// Starting from opaque black at alpha 1 makes the first fade a no-op in alpha; the
 			// visible fade is the 1s fade to 0 in PlayInTween2.
 			this.rend.color = Color.black;
-			this.tween = this.rend.DOFade(1f, p_delay).OnStart(new TweenCallback(this.OnTransitionUpdate)).OnUpdate(new TweenCallback(this.OnTransitionUpdate)).OnComplete(new TweenCallback(this.PlayInTween2)).SetUpdate(true);
+			this.tween = this.rend.DOFade(1f, p_delay).OnStart(OnTransitionUpdate).OnUpdate(OnTransitionUpdate).OnComplete(PlayInTween2).SetUpdate(true);
 		}
 		else
 		{
@@ -89,7 +89,7 @@ public class ScreenTransition : MonoBehaviour
 	private void PlayInTween2()
 	{
 		base.gameObject.SetActive(true);
-		this.tween = this.rend.DOFade(0f, 1f).OnStart(new TweenCallback(this.OnTransitionUpdate)).OnUpdate(new TweenCallback(this.OnTransitionUpdate)).OnComplete(new TweenCallback(this.OnTransitionInComplete)).SetUpdate(true).SetDelay(0f);
+		this.tween = this.rend.DOFade(0f, 1f).OnStart(OnTransitionUpdate).OnUpdate(OnTransitionUpdate).OnComplete(OnTransitionInComplete).SetUpdate(true).SetDelay(0f);
 		this.isTweenRunning = true;
 	}
 
@@ -108,11 +108,11 @@ public class ScreenTransition : MonoBehaviour
 		{
 			// Death screens fade to opaque over 1.25s on the way out; others fade to clear over
 			// 0.25s.
-			this.tween = this.rend.DOFade(1f, 1.25f).OnStart(new TweenCallback(this.OnTransitionUpdate)).OnUpdate(new TweenCallback(this.OnTransitionUpdate)).OnComplete(new TweenCallback(this.OnTransitionOutComplete)).SetUpdate(true);
+			this.tween = this.rend.DOFade(1f, 1.25f).OnStart(OnTransitionUpdate).OnUpdate(OnTransitionUpdate).OnComplete(OnTransitionOutComplete).SetUpdate(true);
 		}
 		else
 		{
-			this.tween = this.rend.DOFade(0f, 0.25f).OnStart(new TweenCallback(this.OnTransitionUpdate)).OnUpdate(new TweenCallback(this.OnTransitionUpdate)).OnComplete(new TweenCallback(this.OnTransitionOutComplete)).SetUpdate(true);
+			this.tween = this.rend.DOFade(0f, 0.25f).OnStart(OnTransitionUpdate).OnUpdate(OnTransitionUpdate).OnComplete(OnTransitionOutComplete).SetUpdate(true);
 		}
 	}
 
@@ -137,7 +137,7 @@ public class ScreenTransition : MonoBehaviour
 		{
 			// Killing without completing skips the old tween's OnComplete, so a pending
 			// PlayInTween2 or deactivation never fires.
-			this.tween.Kill(false);
+			this.tween.Kill();
 		}
 	}
 

@@ -184,7 +184,7 @@ void CustomizeListObject(Transform contentRoot)
 
     for (int i = 0; i < numItem_x2; ++i)
     {
-        tk2dUILayout layout = Instantiate(prefabItem) as tk2dUILayout;
+        tk2dUILayout layout = Instantiate(prefabItem);
         layout.transform.parent = manualScrollableArea.contentContainer.transform;
 
         if (scrollAxes == Axes.XAxis)
@@ -262,7 +262,7 @@ void CustomizeListObject(Transform contentRoot)
 		// Random.Range with ints excludes the upper bound, so this yields 1 to 4.
 		int numToAdd = UnityEngine.Random.Range(1, 5);
 		for (int i = 0; i < numToAdd; ++i) {
-				tk2dUILayout layout = Instantiate(prefabItem) as tk2dUILayout;
+				tk2dUILayout layout = Instantiate(prefabItem);
 				layout.transform.parent = manualScrollableArea.contentContainer.transform;
 				
 

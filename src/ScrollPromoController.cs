@@ -168,7 +168,7 @@ public class ScrollPromoController : tk2dUIBaseDemoController {
 
     for (int i = 0; i < numItem; ++i)
     {
-        tk2dUILayout layout = Instantiate(prefabItem) as tk2dUILayout;
+        tk2dUILayout layout = Instantiate(prefabItem);
         layout.transform.parent = manualScrollableArea.contentContainer.transform;
 
         if (scrollAxes == Axes.XAxis)
@@ -280,7 +280,7 @@ public class ScrollPromoController : tk2dUIBaseDemoController {
 		// Appends numItem more copies, 0.2 s apart; each copy runs CustomizeListObject, which
 		// keeps advancing the shared index.
 		for (int i = 0; i < numItem; ++i) {
-				tk2dUILayout layout = Instantiate(prefabItem) as tk2dUILayout;
+				tk2dUILayout layout = Instantiate(prefabItem);
 				layout.transform.parent = manualScrollableArea.contentContainer.transform;
 				
 

@@ -113,8 +113,7 @@ public class Tiling3 : MonoBehaviour {
 		string[] list = groundFactory.prefabGroupList[groundFactory.indexPrefabGroup].prefabNameList;
 		
 		for(int i = 0; i < list.Length; i ++){
-			string name = list[i];
-			if(prefabName == name){
+			if(prefabName == list[i]){
 				return i;
 			}
 		}

@@ -504,7 +504,7 @@ public class UI_Manager: MonoBehaviour {
 
 	public void OnLeaderboardXmlData_ready() 
 	{
-		if( (bool)loaderBoardScrollerController ){
+		if( loaderBoardScrollerController ){
 			loaderBoardScrollerController.CreateLeaderBoard();
 		}
 	}
@@ -731,7 +731,7 @@ public class UI_Manager: MonoBehaviour {
 		isOnGameEnd2Tried = true;
 
 		// Consumed and cleared so a second call from the other path does nothing.
-		if( (bool)afterDeathScreen ){
+		if( afterDeathScreen ){
 			ResetScreen(true);
 			// Forced reset and zero-length tween because the screen appears under a full black
 			// fade that then lifts in 0.3 s.

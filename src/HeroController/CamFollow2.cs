@@ -34,8 +34,7 @@ public class CamFollow2 : MonoBehaviour {
         // side scroller
         UpdateX();
         // The camera never goes below yPosRestriction; there is no upper bound.
-        Vector3 temp = new Vector3(transform.position.x,Mathf.Clamp(transform.position.y,yPosRestriction,float.PositiveInfinity),transform.position.z);
-        transform.position = temp;
+        transform.position = new Vector3(transform.position.x,Mathf.Clamp(transform.position.y,yPosRestriction,float.PositiveInfinity),transform.position.z);
     }
     void UpdateY(){
         Vector3 posNoZ = transform.position;

@@ -310,8 +310,7 @@ namespace HeroController
 		
 		void OnAnimEventTrigger(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNo)
 		{
-			tk2dSpriteAnimationFrame temp = clip.GetFrame(frameNo);
-			OnAnimEventTrigger(temp.eventInfo);
+			OnAnimEventTrigger(clip.GetFrame(frameNo).eventInfo);
 			
 		}
 		void OnAnimEventTrigger(Spine.AnimationState state, int trackIndex, Spine.Event e)

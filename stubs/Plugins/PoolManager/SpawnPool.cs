@@ -57,7 +57,7 @@ namespace PathologicalGames
 			}
 			else
 			{
-				instance = ((GameObject)Object.Instantiate(prefab.gameObject)).transform;
+				instance = Object.Instantiate(prefab.gameObject).transform;
 				owners[instance] = p;
 			}
 			instance.parent = transform;
