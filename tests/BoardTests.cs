@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 11 to 13: leaderboard, completion screen and badges, against the server stand-in on a free loopback port.</summary>
+/// <summary>Leaderboard, completion screen and badges, against the server stand-in on a free loopback port.</summary>
 public class BoardTests : Play
 {
 	string data;

@@ -2,7 +2,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1, 15, 16, 17: launch, pause and menus, share, stored preferences; and the rules under them.</summary>
+/// <summary>Launch, pause and menus, share, stored preferences; and the rules under them.</summary>
 public class LaunchTests : Play
 {
 	[Theory]

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 14, the promo screen, against the server stand-in on a free loopback port.</summary>
+/// <summary>The promo screen, against the server stand-in on a free loopback port.</summary>
 public class PromoTests : Play
 {
 	static string Data([CallerFilePath] string here = "")
